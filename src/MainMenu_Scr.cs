@@ -1,0 +1,126 @@
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class MainMenu_Scr : MonoBehaviour {
+
+	Text m_info_Txt;
+	string menuState;
+
+	private void Start() {
+		
+		Time.timeScale = 1;
+		
+		m_info_Txt = GameObject.Find("MenuInfo_Txt").GetComponent<Text>();
+		
+		menuState = string.Empty;
+		m_info_Txt.text = string.Empty;
+		m_info_Txt.enabled = false;
+		
+		
+		if(File.Exists(Application.persistentDataPath + "/SystemsPart.prt")) {
+			
+			BinaryFormatter bFormat = new BinaryFormatter();
+
+			FileStream fStream = File.Open(Application.persistentDataPath + "/SystemsPart.prt", FileMode.Open);
+
+			Tutorial_Manager data = (Tutorial_Manager)bFormat.Deserialize(fStream);
+			fStream.Close();
+
+			GameObject.Find("DayAmnt_Txt").GetComponent<Text>().text = data.day.ToString();			
+		
+		}else {
+		
+			GameObject.Find("DayAmnt_Txt").GetComponent<Text>().text = "1";
+		
+		}
+	}
+	
+	public void MainMenu_StartButton_Pressed() {
+
+        LoadingScene_Create();
+		SceneManager.LoadScene("Map_1");
+	}
+    
+	public void RefreshTheGame() {
+		
+		CancelInvoke();		
+		float lgth = 100;
+		
+		if(menuState != "Refresh") {
+		
+			Reset_MenuState();
+			menuState = "Refresh";
+			m_info_Txt.text = "PRESS AGAIN TO RESTART";
+			m_info_Txt.enabled = true;
+			
+			Invoke("Reset_MenuState", lgth * Time.deltaTime / Time.timeScale);
+			GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("Electro");
+			
+		}else {
+		
+			GetComponent<SaveLoad_Scr>().day = 1; 
+			GetComponent<SaveLoad_Scr>().nowMap = "Map_1";
+			GetComponent<SaveLoad_Scr>().bestScore = 1;
+			GetComponent<SaveLoad_Scr>().Save();
+			
+			PlayerPrefs.DeleteAll();
+			
+			Reset_MenuState();
+			m_info_Txt.text = "GAME RESTARTED";
+			m_info_Txt.enabled = true;
+			
+			Invoke("Reset_MenuState", lgth * Time.deltaTime / Time.timeScale);
+			GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("Electro");
+			
+			GameObject.Find("DayAmnt_Txt").GetComponent<Text>().text = "1";
+			return;
+		}
+		
+		GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("Electro");
+	}
+	
+	public void Quit_Btn_Pressed() {
+		
+		CancelInvoke();
+		float lgth = 80;
+		
+		if(menuState != "Exit") {
+			
+			Reset_MenuState();
+			menuState = "Exit";
+			m_info_Txt.text = "PRESS AGAIN TO EXIT GAME";
+			m_info_Txt.enabled = true;
+			Invoke("Reset_MenuState", lgth * Time.deltaTime / Time.timeScale);
+			GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("Electro");
+			
+		}else {
+			
+			Reset_MenuState();
+			Application.Quit();
+		}
+	}
+
+	public void GuideScene() {
+	
+		LoadingScene_Create();
+		SceneManager.LoadScene("1_GuideSetUp");
+	}
+
+	void Reset_MenuState() {
+	
+		menuState = string.Empty;
+		m_info_Txt.text = string.Empty;
+		m_info_Txt.enabled = false;
+	}
+    
+	void LoadingScene_Create() {
+	
+		GameObject lFabric = Instantiate(Resources.Load("1_CanvasResource/Loading_frame") as GameObject);
+		lFabric.transform.SetParent(GameObject.Find("Canvas").transform, false);
+		lFabric.transform.SetAsLastSibling();
+		lFabric.transform.position = GameObject.Find("ScreenCenter_Pos").transform.position;
+	}
+}

@@ -1,0 +1,189 @@
+using UnityEngine;
+
+public class Marine_Scr : MonoBehaviour {
+	
+	float t_scale;
+	AudioEffects_Scr audioEffects_Scr;
+
+	Transform targ;
+	Transform hipTrans;
+	
+	Vector3 startPos;
+
+	float maxSpd;
+	float spd;
+	
+	public void Marine_Start() {
+
+		t_scale = Time.timeScale;
+		audioEffects_Scr = GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>();
+		
+		targ = null;
+
+		hipTrans = transform.Find("Hip").transform;
+		
+		startPos = transform.position;
+		
+		maxSpd = 2.0f;
+		spd = maxSpd;
+		
+		Get_NewTarget();
+	}
+
+	void MakeTacicalChoice() {
+		
+		int tacChoice = Random.Range(0, 100);
+		
+		//throwing a grenade
+		if(tacChoice > 5 && tacChoice < 10) {
+
+			GameObject grenade = (GameObject)Instantiate(GameObject.Find("Item_Grenade"));
+			grenade.transform.position = transform.position;
+			grenade.transform.position += grenade.transform.up * 2;
+			grenade.transform.LookAt(targ);
+			float gAng = Random.Range(70f, 80f); 
+			Quaternion gQuad = Quaternion.Euler(grenade.transform.rotation.x - gAng, grenade.transform.rotation.y, grenade.transform.rotation.z);
+			grenade.transform.rotation = gQuad;
+			grenade.name = "Grenade";
+			grenade.GetComponent<Rigidbody>().useGravity = true;
+
+			float rNum = Random.Range(500f, 1000f);
+			grenade.GetComponent<Rigidbody>().AddForce(transform.forward * rNum);
+			grenade.GetComponent<Rigidbody>().AddTorque(transform.forward * 200); 
+			grenade.GetComponent<Grenade_Scr>().Start_CountDown();
+		}
+	}
+	
+	void Search() {
+	
+		//Cheking for destroyed target
+		if(targ != null) {
+		
+			transform.LookAt(targ);
+			Vector3 destin = new Vector3(targ.position.x, startPos.y, targ.position.z);
+			transform.position = Vector3.MoveTowards(transform.position, destin, spd * Time.deltaTime / t_scale);
+			MoveLegs();
+			
+			Ray ray = new Ray(transform.position, transform.forward);
+			RaycastHit hit;
+			float distance = 20.0f;
+		
+			if(Physics.Raycast(ray, out hit, distance)) {
+				if(hit.collider.tag == "Zomb") {
+					targ = hit.collider.gameObject.transform;
+					spd = -maxSpd;
+				}
+			}else {
+				spd = maxSpd;
+			}
+		}
+		//restart if Targ = null
+		else {
+		
+			CancelInvoke();
+			Get_NewTarget();
+		}
+	}
+	
+	void Get_NewTarget() {
+		
+		CancelInvoke();
+		targ = null;
+	}
+	
+	void Fire() {
+		
+		GameObject origBolt = transform.Find("Bolt").gameObject;
+		GameObject boltInst = (GameObject)Instantiate(origBolt);
+		boltInst.name = "Destroy";
+		boltInst.tag = "Bolt";
+		
+		Transform boltTrans = origBolt.transform;
+		boltInst.transform.SetPositionAndRotation(boltTrans.position, boltTrans.rotation);
+		boltInst.transform.SetParent(GameObject.Find("RigidObj").transform, true);
+		boltInst.GetComponent<Bolt_scr>().enabled = true;
+		boltInst.transform.GetComponent<SpriteRenderer>().enabled = true;
+		audioEffects_Scr.PlayEffect("Gun");
+	}
+	
+	public void MoveLegs() {
+	
+		Vector3 chestPos = hipTrans.localPosition;
+		Transform origLeg1 = hipTrans.GetChild(0).transform;
+		Transform origLeg2 = hipTrans.GetChild(1).transform;
+		Vector3 leg1Pos = origLeg1.localPosition;
+		Vector3 leg2Pos = origLeg2.localPosition;
+		float legDist = 0.07f;
+		float speed = 1.5f;
+		
+		if(origLeg1.name == "Leg1") {
+		
+			if(leg1Pos.z < chestPos.z + legDist) {
+			
+				origLeg1.Translate(Vector3.forward * speed * Time.deltaTime);
+				origLeg2.Translate(Vector3.back * speed * Time.deltaTime);
+			}
+			
+			if(leg1Pos.z >= chestPos.z + legDist) {			
+				origLeg1.name = "Leg2";
+			}
+		
+		}else if(origLeg1.name == "Leg2") {
+		
+			if(leg1Pos.z > chestPos.z - legDist) {
+			
+				origLeg1.Translate(Vector3.back * speed * Time.deltaTime);
+				origLeg2.Translate(Vector3.forward * speed * Time.deltaTime);
+			}
+			
+			if(leg1Pos.z <= chestPos.z - legDist) {			
+				origLeg1.name = "Leg1";
+			}
+		
+		}
+	}
+	
+	void OnTriggerEnter(Collider oth) {
+		
+		if(oth.gameObject.tag == "Zomb" && GetComponent<BoxCollider>().isTrigger) {
+			
+			gameObject.GetComponent<BoxCollider>().isTrigger = false;
+			CancelInvoke();
+			GetComponent<Rigidbody>().useGravity = true;
+			transform.GetComponent<Rigidbody>().AddForce(Vector3.up * 800);
+			transform.GetComponent<Rigidbody>().AddTorque(transform.right * 200); 
+			GetComponent<Marine_Scr>().enabled = false;
+			if(transform.Find("Shad") != null) {
+				Destroy(transform.Find("Shad").gameObject);
+			}
+			
+			//placing the explosion
+			GameObject bRadius = (GameObject)Instantiate(GameObject.Find("BlastRadiusB"));
+			bRadius.transform.position = transform.position;
+			bRadius.transform.parent = GameObject.Find("RigidObj").transform;
+			Destroy(bRadius, 10 * Time.deltaTime / t_scale);
+			
+			GameObject sPart = (GameObject)Instantiate(GameObject.Find("ExploSmoke"));
+			sPart.transform.localScale = sPart.transform.localScale * 2;
+			sPart.transform.position = transform.position;
+			
+			Destroy(sPart, 60 * Time.deltaTime / t_scale);
+			
+			GameObject dmSmoke = (GameObject)Instantiate(GameObject.Find("DamageSmoke"));
+			dmSmoke.transform.position = transform.position;
+			Destroy(dmSmoke, 500 * Time.deltaTime / t_scale);
+			
+			GameObject exploHalo = (GameObject)Instantiate(GameObject.Find("ExploHaloA"));
+			exploHalo.transform.position = transform.position;
+			Destroy(exploHalo, 20 * Time.deltaTime / t_scale);
+
+			GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("Explosion");
+			
+			GameObject bloodP = GameObject.Find("BloodPart");
+			GameObject bPart = (GameObject)Instantiate(bloodP, transform.position, Quaternion.LookRotation(-transform.up));
+			bPart.transform.SetParent(transform, true);
+			Destroy(bPart, 100 * Time.deltaTime / t_scale);
+			Destroy(gameObject, 800 * Time.deltaTime / t_scale);
+		}
+	}
+}
