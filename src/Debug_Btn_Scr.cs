@@ -4,10 +4,11 @@ using UnityEngine.UI;
 
 public class Debug_Btn_Scr : MonoBehaviour {
 	
-	/// <summary>
-	/// Bound to a UI button; pressing it currently does nothing.
-	/// </summary>
 	public void DeleteSaveFiles_Btn_Pressed(){
+		PlayerPrefs.DeleteAll();
+		if(System.IO.File.Exists(Application.persistentDataPath + "/SystemsPart.prt")){
+			System.IO.File.Delete(Application.persistentDataPath + "/SystemsPart.prt");
+		}
 	}
 	
 	public void QuitGame_Btn_Pressed(){

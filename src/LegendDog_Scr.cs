@@ -70,6 +70,10 @@ public class LegendDog_Scr : MonoBehaviour
     {
         CancelInvoke();
         targ = null;
+        GameObject[] zombs = GameObject.FindGameObjectsWithTag("Zomb");
+        if (zombs.Length > 0) { targ = zombs[Random.Range(0, zombs.Length)].transform; }
+        // Search moves a frame's step per call, so it repeats about every frame.
+        InvokeRepeating("Search", Time.deltaTime / t_scale, Time.deltaTime / t_scale);
     }
 
     public void MoveLegs()

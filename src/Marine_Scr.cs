@@ -89,6 +89,12 @@ public class Marine_Scr : MonoBehaviour {
 		
 		CancelInvoke();
 		targ = null;
+		GameObject[] zombs = GameObject.FindGameObjectsWithTag("Zomb");
+		if(zombs.Length > 0) { targ = zombs[Random.Range(0, zombs.Length)].transform; }
+		// Search steps about every frame; a shot every 20 frames and a grenade choice every 50.
+		InvokeRepeating("Search", Time.deltaTime / t_scale, Time.deltaTime / t_scale);
+		InvokeRepeating("Fire", 20 * Time.deltaTime / t_scale, 20 * Time.deltaTime / t_scale);
+		InvokeRepeating("MakeTacicalChoice", 50 * Time.deltaTime / t_scale, 50 * Time.deltaTime / t_scale);
 	}
 	
 	void Fire() {

@@ -299,6 +299,7 @@ public class PlayerInv_Scr : MonoBehaviour
         // Runs after the load so the shown total already has the loaded items deducted.
         ShowPower();
         ArrangeItems();
+        SetUp_UnlockLimit();
         PlaceWeapons();
         // Marks the mine button as selected, which gives selectedItem a value before any
         // description request.
