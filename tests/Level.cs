@@ -14,7 +14,7 @@ public static class Level
         "Player#Player:PlayerJoystick_Script,PlayerCollision_Scr,BoxCollider,Rigidbody",
         "Player/Body", "Player/Body/ItemPlace_1", "Player/Body/ItemPlace_2", "Player/Body/ItemPlace_3", "Player/Body/ItemPlace_4",
         "Player/Body/Arms", "Player/Body/Arms/Arm_1", "Player/Body/Arms/Arm_2", "Player/Body/Arms/ItemPos", "Player/Body/Arms/ItemPos/ItemPos_2",
-        "Player/Shad", "Player/Hip", "Player/Hip/Leg_1", "Player/Hip/Leg_2",
+        "Player/Shad", "Player/Hip", "Player/Hip/Leg1", "Player/Hip/Leg_2",
         "SniperWeap#SniperWeap:Sniper_Scr", "AssaultWeap#AssaultWeap", "RocketWeap#RocketWeap:Rocket_Scr",
         "BigboyWeap#BigboyWeap", "BigboyWeap/BBTarg:SpriteRenderer", "HGWeap#HGWeap:BoxCollider,HG_Scr", "BBTClone:SpriteRenderer",
         "Dead_Player", "Dead_Farmer1", "Dead_OfficeMan1", "Dead_OfficeMan2", "Dead_OfficeMan3",
@@ -36,13 +36,13 @@ public static class Level
         "StateFrame", "LevelCleared_Txt:Text", "Cont_Txt:Text", "Lose_VideoFailed_Txt:Text", "VideoFailed_Txt:Text",
         "WatchVideo_Txt:Text", "Test_Txt:Text", "Gu_Clone1:Image", "Gu_Clone2:Image", "Gu_Clone3:Image", "TakenFrame", "TakenIcon",
         // Fight
-        "EnemyManager:EnemyManager_Scr", "ZRemain_Txt:Text", "Day_Txt:Text", "ZDeadShade:Image",
+        "EnemyManager:EnemyManager_Scr,ZAnim_Scr", "ZRemain_Txt:Text", "Day_Txt:Text", "ZDeadShade:Image",
         "Respawn_1#Respawn:MeshRenderer", "Respawn_2#Respawn:MeshRenderer", "Goal_1#Goal:BoxCollider,Goal_Scr",
         "Zombie#Zomb:BoxCollider,Rigidbody,NavMeshAgent", "Zombie/ZHealth", "Zombie/ZHealth/6", "Zombie/NpcGoal", "Zombie/NpcGoal/None",
-        "Zombie/Hip", "Zombie/Hip/Leg_1", "Zombie/Hip/Leg_2",
+        "Zombie/Hip", "Zombie/Hip/Leg1", "Zombie/Hip/Leg_2",
         "WeapAmmo#WeapAmmo:BoxCollider", "WeapAmmo/AmmoLight:SpriteRenderer",
-        "Item_Grenade:Rigidbody,Grenade_Scr", "Item_Grenade/Trail_1:TrailRenderer",
-        "ZAnimator:ZAnim_Scr", "ZAnim_1", "ZAnim_2",
+        "Item_Grenade:Rigidbody,Grenade_Scr,SphereCollider", "Item_Grenade/Trail_1:TrailRenderer",
+        "ZAnim_1", "ZAnim_2",
         // Effects that are reused or copied
         "GreenBlood2", "DustBlue", "ExploSmoke1", "ExploSmoke2", "Blast1", "GreyDust1", "DustBlast1", "DustBlast2",
         "EffectHit", "EffectHit2", "ExploHaloA", "FloorDamage", "BlastRadiusA:SphereCollider,BlastRadius_Scr",
@@ -66,6 +66,9 @@ public static class Level
         for (int i = 0; i < 9; i++) lines.AddRange(new[] { "ZA_" + i, "ZB_" + i, "ZC_" + i });
         foreach (var w in new[] { "SniperWeap", "AssaultWeap", "RocketWeap", "BigboyWeap", "HGWeap" })
             lines.AddRange(new[] { w + "/GunBody", w + "/GunBody/GunFlash:MeshRenderer" });
+        foreach (var w in new[] { "SniperWeap", "AssaultWeap", "RocketWeap", "BigboyWeap", "HGWeap" }) // shot template, flash parts
+            lines.AddRange(new[] { w + "/Bolt:BoxCollider,Bolt_scr,SpriteRenderer", w + "/Bolt/Trail:TrailRenderer", w + "/Bolt/BHalo:Behaviour",
+                w + "/Bolt/BGlow:MeshRenderer", w + "/GunBody/GunFlash/F1:MeshRenderer", w + "/GunBody/GunFlash/F2:MeshRenderer", w + "/GunBody/GunFlash/F3:MeshRenderer" });
         foreach (var w in new[] { "SniperWeap", "RocketWeap", "HGWeap" })
             lines.AddRange(new[] { w + "/SnRay", w + "/SnLine:LineRenderer", w + "/SnHalo:Behaviour" });
         Build(lines, made);
