@@ -7,27 +7,14 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Fight jobs in a level: zombies, their deaths and the round's end.</summary>
-public class FightTests : Scene
+public class FightTests : FightScene
 {
-    static EnemyManager_Scr Enemies() { return GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>(); }
-    static T Lm<T>() { return GameObject.Find("LevelManager").GetComponent<T>(); }
-    static GameObject[] Zombs() { return GameObject.FindGameObjectsWithTag("Zomb"); }
-    static string Health(GameObject z) { return z.transform.Find("ZHealth").GetChild(0).name; }
-
-    /// <summary>A level of the given round with its fight started; the template is named as the scripts expect.</summary>
-    internal static void Fight(int day, Action<Dictionary<string, GameObject>> extra = null)
-    {
-        Level.Start(day, extra: m => { m["Zombie"].name = "Zomb"; extra?.Invoke(m); });
-        Enemies().StartFightPressed();
-        Frames(1);
-    }
-
     [Fact]
     public void J20_StartFight_clears_setup_refills_and_makes_zombies_at_markers()
     {
         Level.Start(3);
         var inv = Lm<PlayerInv_Scr>();
-        var joy = GameObject.Find("Player").GetComponent<PlayerJoystick_Script>();
+        var joy = Joy();
         inv.plyGrenade = 0; joy.ammo_Sniper = 1; joy.ammo_Rocket = 0;
         Enemies().StartFightPressed();
         Frames(1);
@@ -95,5 +82,91 @@ public class FightTests : Scene
             Assert.Equal(GameObject.Find(goal).transform.position, zs[0].GetComponent<NavMeshAgent>().destination);
         }
         Assert.Equal(new[] { "Bait_7", "Goal_1" }, seen.OrderBy(s => s));
+    }
+
+    static GameObject[] Loot() { return GameObject.FindGameObjectsWithTag("WeapAmmo").Where(g => g.name != "WeapAmmo").ToArray(); }
+
+    [Fact]
+    public void J22_ReduceHealth_hits_then_kills_a_zombie_that_respawns_with_corpse_and_loot()
+    {
+        Fight(2);
+        var joy = Joy();
+        joy.ammo_Sniper = 0; joy.ammo_Rocket = 0;
+        var z = Zombs()[0];
+        var spot = new Vector3(2, 0, 3);
+        z.transform.position = spot;
+        Enemies().ReduceHealth(z, 6, 2);
+        Assert.Equal("4", Health(z));
+        Assert.Equal("4", TextOf("ZRemain_Txt"));
+        Enemies().ReduceHealth(z, 4, 6);
+        Assert.Equal("6", Health(z));
+        Assert.Contains(z.transform.position, GameObject.FindGameObjectsWithTag("Respawn").Select(r => r.transform.position));
+        Assert.True(z.GetComponent<NavMeshAgent>().enabled && z.GetComponent<BoxCollider>().enabled);
+        Assert.Equal("3", TextOf("ZRemain_Txt"));
+        Assert.True(GameObject.Find("ZDeadShade").GetComponent<Image>().enabled);
+        Assert.Contains(Enumerable.Range(0, 9), i => GameObject.Find("ZA_" + i).transform.position == spot);
+        Frames(21);
+        var loot = Assert.Single(Loot());
+        Assert.Contains(loot.name, new[] { "SniperAmmo", "RocketAmmo" });
+        Assert.Equal(spot, loot.transform.position);
+        Assert.False(GameObject.Find("ZDeadShade").GetComponent<Image>().enabled);
+    }
+
+    [Fact]
+    public void Killed_zombies_respawn_while_enough_remain_then_go_and_the_last_wins()
+    {
+        Fight(3);
+        Zombs()[0].name = "Runner";
+        var kept = new List<string>();
+        while (Zombs().Length > 0)
+        {
+            var z = Zombs()[kept.Count % Zombs().Length];
+            Enemies().ReduceHealth(z, 1, 1);
+            Frames(1);
+            kept.Add(z != null ? Health(z) : "gone");
+        }
+        Assert.Equal(new[] { "0", "6", "gone", "gone", "gone", "gone" }, kept);
+        Assert.Equal("0", TextOf("ZRemain_Txt"));
+        Assert.Equal("CLEARED!!!", TextOf("LevelCleared_Txt"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(6f, GameObject.Find("MainCamera").GetComponent<Camera>().fieldOfView);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("WeapAmmo"));
+    }
+
+    [Fact]
+    public void Loot_is_forced_to_sniper_or_rocket_only_while_both_are_below_5()
+    {
+        Fight(20);
+        var joy = Joy();
+        int SnRkt() { return Loot().Count(l => l.name == "SniperAmmo" || l.name == "RocketAmmo"); }
+        foreach (var rocket in new[] { 4, 5 })
+        {
+            joy.ammo_Sniper = 4; joy.ammo_Rocket = rocket;
+            int before = SnRkt();
+            foreach (var z in Zombs().Take(8)) Enemies().ReduceHealth(z, 6, 6);
+            Frames(12);
+            if (rocket == 4) Assert.Equal(8, SnRkt() - before);
+            else Assert.InRange(SnRkt() - before, 0, 7);
+        }
+    }
+
+    [Fact]
+    public void J23_ZAnim_shows_ZA_then_ZB_then_ZC_of_free_slots()
+    {
+        Level.Start(1);
+        var za = Enemies().GetComponent<ZAnim_Scr>();
+        Vector3 p1 = new Vector3(3, 0, 3), p2 = new Vector3(-3, 0, 3), hide = GameObject.Find("Hide_Pos").transform.position;
+        za.ZAnim(p1);
+        za.ZAnim(p2);
+        int Slot(Vector3 p) { return Enumerable.Range(0, 9).Single(i => GameObject.Find("ZA_" + i).transform.position == p); }
+        int a = Slot(p1), b = Slot(p2);
+        Vector3 Pos(string part, int i) { return GameObject.Find(part + i).transform.position; }
+        Frames(6);
+        Assert.Equal(p1, Pos("ZA_", a));
+        Assert.NotEqual(p1, Pos("ZB_", a));
+        Frames(6);
+        Assert.Equal(new[] { hide, p1, p2 }, new[] { Pos("ZA_", a), Pos("ZB_", a), Pos("ZB_", b) });
+        Frames(11);
+        Assert.Equal(new[] { hide, p1, p2 }, new[] { Pos("ZB_", a), Pos("ZC_", a), Pos("ZC_", b) });
     }
 }

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>A level scene for the fight jobs, and the ways a player acts in it.</summary>
+public abstract class FightScene : Scene
+{
+    protected static EnemyManager_Scr Enemies() { return GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>(); }
+    protected static T Lm<T>() { return GameObject.Find("LevelManager").GetComponent<T>(); }
+    protected static PlayerJoystick_Script Joy() { return GameObject.Find("Player").GetComponent<PlayerJoystick_Script>(); }
+    protected static GameObject[] Zombs() { return GameObject.FindGameObjectsWithTag("Zomb"); }
+    protected static string Health(GameObject z) { return z.transform.Find("ZHealth").GetChild(0).name; }
+
+    /// <summary>A level of the given round with its fight started: the zombie template named as the
+    /// scripts expect, the joysticks apart on the screen (move left, aim right).</summary>
+    protected static void Fight(int day, Action<Dictionary<string, GameObject>> extra = null)
+    {
+        Level.Start(day, extra: m =>
+        {
+            m["Zombie"].name = "Zomb";
+            foreach (var n in new[] { "MoveFrame", "MoveHandle" }) m[n].transform.position = new Vector3(0.2f, 0.2f, 0);
+            foreach (var n in new[] { "RotFrame", "RotHandle" }) m[n].transform.position = new Vector3(0.8f, 0.2f, 0);
+            extra?.Invoke(m);
+        });
+        Enemies().StartFightPressed();
+        Frames(1);
+    }
+
+    /// <summary>One finger on the screen at a joystick frame's spot plus an offset in pixels.</summary>
+    protected static void Touch(string frame, float dx, float dy, TouchPhase phase)
+    {
+        Vector3 p = GameObject.Find(frame).transform.position;
+        Input.touches = new[] { new Touch { position = new Vector2(p.x * Screen.width + dx, p.y * Screen.height + dy), phase = phase } };
+    }
+
+    /// <summary>Takes the weapon in hand with its slot's switch button.</summary>
+    protected static void Take(string weap)
+    {
+        int slot = Enumerable.Range(1, 4).First(i => GameObject.Find("ItemPlace_" + i).transform.GetChild(0).name == weap);
+        Press("WSwitch" + slot, Lm<PlayerInv_Scr>().WeaponSwitch);
+    }
+
+    /// <summary>Holds the aim stick for some frames, then lets it go.</summary>
+    protected static void Aim(int holdFrames, bool release = true)
+    {
+        Touch("RotFrame", -40, 0, TouchPhase.Began);
+        Frames(1);
+        Touch("RotFrame", -40, 0, TouchPhase.Stationary);
+        Frames(holdFrames - 1);
+        if (!release) return;
+        Touch("RotFrame", -40, 0, TouchPhase.Ended);
+        Frames(1);
+        Input.touches = new Touch[0];
+    }
+}
