@@ -76,4 +76,95 @@ public class WeaponTests : FightScene
         Assert.True(mark.GetComponent<SpriteRenderer>().enabled);
         Assert.Equal(GameObject.Find("BBTarg").transform.position, mark.transform.position);
     }
+
+    [Fact]
+    public void J26_WeaponSwitch_swaps_hand_and_slot_with_sprites_name_and_ammo()
+    {
+        Fight(1);
+        var anim = Lm<Anim_Scr>();
+        anim.texture_sn = new Sprite("sn"); anim.texture_assault = new Sprite("as"); anim.texture_bboy = new Sprite("bb");
+        Joy().ammo_Assault = 33;
+        Press("WSwitch1", Lm<PlayerInv_Scr>().WeaponSwitch);
+        Assert.Equal("AssaultWeap", GameObject.Find("ItemPos_2").transform.GetChild(0).name);
+        Assert.Equal("SniperWeap", GameObject.Find("ItemPlace_1").transform.GetChild(0).name);
+        Assert.Equal("AssaultWeap", anim.nowWeap);
+        Assert.Equal("sn", GameObject.Find("WSwitch1").GetComponent<Image>().sprite.name);
+        Assert.Equal("as", GameObject.Find("HoldWeap_Image").GetComponent<Image>().sprite.name);
+        Assert.Equal("Assault", TextOf("WeapName_Txt"));
+        Assert.Equal(new[] { "33", "20" }, new[] { TextOf("SAmmo0"), TextOf("SAmmo1") });
+        var targ = GameObject.Find("BBTarg").GetComponent<SpriteRenderer>();
+        Press("WSwitch3", Lm<PlayerInv_Scr>().WeaponSwitch);
+        Assert.Equal("Bigboy", TextOf("WeapName_Txt"));
+        Assert.True(targ.enabled);
+        Press("WSwitch3", Lm<PlayerInv_Scr>().WeaponSwitch);
+        Assert.Equal("bb", GameObject.Find("WSwitch3").GetComponent<Image>().sprite.name);
+        Assert.False(targ.enabled);
+    }
+
+    [Fact]
+    public void J27_Aim_rays_reach_their_first_tagged_hit_within_7_40_and_10_then_collapse()
+    {
+        Level.Start(1, extra: m => Level.Build(new[] { "Wall#Solid:BoxCollider" }, m)["Wall"].transform.position = new Vector3(0, 0, 8.5f));
+        var hg = GameObject.Find("HGWeap").GetComponent<HG_Scr>();
+        var sn = GameObject.Find("SniperWeap").GetComponent<Sniper_Scr>();
+        var rk = GameObject.Find("RocketWeap").GetComponent<Rocket_Scr>();
+        hg.Ray_State("StartRay"); sn.Ray_State("StartRay"); rk.Ray_State("StartRay");
+        Frames(1);
+        float Line(string w) { return GameObject.Find(w).transform.Find("SnLine").GetComponent<LineRenderer>().GetPosition(0).z; }
+        Transform Halo(string w) { return GameObject.Find(w).transform.Find("SnHalo"); }
+        Assert.Equal(new[] { 7f, 8f, 8f }, new[] { Line("HGWeap"), Line("SniperWeap"), Line("RocketWeap") });
+        Assert.Equal(new Vector3(0, 0, 7), Halo("HGWeap").position);
+        Assert.Equal(new Vector3(0, 0, 8), Halo("SniperWeap").position);
+        Assert.Equal(new Vector3(0, 0, 8), Halo("RocketWeap").position);
+        GameObject.Find("Wall").transform.position = new Vector3(0, 0, 30);
+        Frames(11);
+        Assert.Equal(new[] { 29.5f, 10f }, new[] { Line("SniperWeap"), Line("RocketWeap") });
+        GameObject.Find("Wall").transform.position = new Vector3(0, 0, 60);
+        Frames(11);
+        Assert.Equal(40f, Line("SniperWeap"));
+        Assert.False(Halo("SniperWeap").GetComponent<Behaviour>().enabled);
+        hg.Ray_State("StopRay"); rk.Ray_State("StopRay");
+        Assert.Equal(new[] { 0f, 0f }, new[] { Line("HGWeap"), Line("RocketWeap") });
+        Assert.False(Halo("HGWeap").GetComponent<Behaviour>().enabled || Halo("RocketWeap").GetComponent<Behaviour>().enabled);
+    }
+
+    static GameObject Bolt(string name)
+    {
+        var b = Obj(name, null, typeof(BoxCollider), typeof(Rigidbody), typeof(Bolt_scr));
+        b.tag = "Bolt";
+        b.GetComponent<Rigidbody>().velocity = Vector3.forward;
+        return b;
+    }
+
+    [Fact]
+    public void J28_Bolts_hit_walls_zombies_gas_tanks_and_ammo()
+    {
+        Fight(3);
+        var wall = GameObject.Find("Floor").GetComponent<Collider>();
+        var (hg, rk, plain) = (Bolt("HGBolt"), Bolt("RKTBolt"), Bolt("_Bolt"));
+        foreach (var b in new[] { hg, rk, plain }) b.SendMessage("OnTriggerEnter", wall);
+        Assert.Equal("UsedBolt", plain.tag);
+        Assert.Equal(Vector3.zero, plain.GetComponent<Rigidbody>().velocity);
+        var z = Zombs();
+        foreach (var g in z) g.name = "Walker"; // keeps its health when it respawns
+        foreach (var (name, i) in new[] { ("ABolt", 0), ("SNBolt", 1), ("HGBolt", 2), ("RKTBolt", 3) })
+            Bolt(name).SendMessage("OnTriggerEnter", z[i].GetComponent<Collider>());
+        Assert.Equal(new[] { "4", "0", "0", "6" }, z.Select(Health));
+        Assert.Equal("4", TextOf("ZRemain_Txt"));
+        var sniperBolt = GameObject.Find("SNBolt");
+        var gas = Obj("GasTank", null, typeof(BoxCollider));
+        gas.tag = "Gas";
+        var gasBolt = Bolt("ABolt");
+        gasBolt.SendMessage("OnTriggerEnter", gas.GetComponent<Collider>());
+        var ammo = UnityEngine.Object.Instantiate(GameObject.Find("WeapAmmo"));
+        ammo.name = "SniperAmmo";
+        var ammoBolt = Bolt("SNBolt");
+        ammoBolt.SendMessage("OnTriggerEnter", ammo.GetComponent<Collider>());
+        Assert.Equal(40, Joy().ammo_Sniper);
+        Assert.True(GameObject.Find("AmmoLight").GetComponent<SpriteRenderer>().enabled);
+        Frames(1);
+        Assert.True(hg == null && rk == null && plain != null && sniperBolt != null);
+        Assert.True(gas == null && gasBolt == null && ammo == null && ammoBolt == null);
+        Assert.NotNull(GameObject.Find("BlastRadiusA(Clone)"));
+    }
 }
