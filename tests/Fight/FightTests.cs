@@ -60,7 +60,7 @@ public class FightTests : FightScene
     [Fact]
     public void J21_Walking_zombies_swing_legs_and_get_a_goal_or_a_bait()
     {
-        Fight(2, m => Level.Build(new[] { "Bait_7#Bait" }, m));
+        Fight(2, m => Put(m, "Bait_7#Bait", new Vector3(3, 0, 3)));
         var zs = Zombs();
         Transform Leg(GameObject z, int i) { return z.transform.Find("Hip").GetChild(i); }
         zs[1].GetComponent<NavMeshAgent>().enabled = false;
@@ -71,8 +71,6 @@ public class FightTests : FightScene
         Assert.Equal(still, Leg(zs[1], 0).localPosition.z);
         Frames(3);
         Assert.Equal("Leg2", Leg(zs[0], 0).name);
-        var bait = GameObject.Find("Bait_7");
-        bait.transform.position = new Vector3(3, 0, 3);
         var seen = new HashSet<string>();
         for (int i = 0; i < 40; i++)
         {

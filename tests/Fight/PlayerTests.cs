@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>What the player carries and what reaches it: grenades, dynamite, hurts, pickups, ammo.</summary>
 public class PlayerTests : FightScene
 {
-    static int Plays(int source) { return GameObject.Find("Audio_Effects").GetComponents<AudioSource>()[source].playCount; }
-
     [Fact]
     public void J29_Grenade_Throw_throws_one_that_explodes_then_runs_out()
     {

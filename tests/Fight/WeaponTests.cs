@@ -10,7 +10,7 @@ public class WeaponTests : FightScene
     [Fact]
     public void J24_Sticks_move_and_turn_the_player_and_fire_each_weapon_when_it_should()
     {
-        Fight(1, m => Level.Build(new[] { "Wall#Solid:BoxCollider" }, m)["Wall"].transform.position = new Vector3(-20, 0, 0));
+        Fight(1, m => Put(m, "Wall#Solid:BoxCollider", new Vector3(-20, 0, 0)));
         var player = GameObject.Find("Player");
         Touch("MoveFrame", 40, 0, TouchPhase.Began);
         Frames(2);
@@ -104,7 +104,7 @@ public class WeaponTests : FightScene
     [Fact]
     public void J27_Aim_rays_reach_their_first_tagged_hit_within_7_40_and_10_then_collapse()
     {
-        Level.Start(1, extra: m => Level.Build(new[] { "Wall#Solid:BoxCollider" }, m)["Wall"].transform.position = new Vector3(0, 0, 8.5f));
+        Level.Start(1, extra: m => Put(m, "Wall#Solid:BoxCollider", new Vector3(0, 0, 8.5f)));
         var hg = GameObject.Find("HGWeap").GetComponent<HG_Scr>();
         var sn = GameObject.Find("SniperWeap").GetComponent<Sniper_Scr>();
         var rk = GameObject.Find("RocketWeap").GetComponent<Rocket_Scr>();
