@@ -48,14 +48,18 @@ public abstract class FightScene : Scene
         Press("WSwitch" + slot, Lm<PlayerInv_Scr>().WeaponSwitch);
     }
 
-    /// <summary>Holds the aim stick for some frames, then lets it go.</summary>
-    protected static void Aim(int holdFrames, bool release = true)
+    /// <summary>Holds the aim stick for some frames.</summary>
+    protected static void Aim(int holdFrames)
     {
         Touch("RotFrame", -40, 0, TouchPhase.Began);
         Frames(1);
         Touch("RotFrame", -40, 0, TouchPhase.Stationary);
         Frames(holdFrames - 1);
-        if (!release) return;
+    }
+
+    /// <summary>Lets the aim stick go.</summary>
+    protected static void Release()
+    {
         Touch("RotFrame", -40, 0, TouchPhase.Ended);
         Frames(1);
         Input.touches = new Touch[0];

@@ -6,7 +6,6 @@ using Xunit;
 /// <summary>The player's sticks, weapons and shots.</summary>
 public class WeaponTests : FightScene
 {
-
     [Fact]
     public void J24_Sticks_move_and_turn_the_player_and_fire_each_weapon_when_it_should()
     {
@@ -27,14 +26,12 @@ public class WeaponTests : FightScene
             ("AssaultWeap", "ABolt", true), ("BigboyWeap", "BBBolt", false), ("RocketWeap", "RKTBolt", false) })
         {
             if (weap != "SniperWeap") Take(weap);
-            Aim(35, release: false);
+            Aim(35);
             Assert.Equal(270f, player.transform.eulerAngles.y, 2);
             Assert.Equal(onHold, GameObject.Find(bolt) != null);
             var halo = GameObject.Find(weap).transform.Find("SnHalo");
             if (halo != null) Assert.True(halo.GetComponent<Behaviour>().enabled);
-            Touch("RotFrame", -40, 0, TouchPhase.Ended);
-            Frames(1);
-            Input.touches = new Touch[0];
+            Release();
             Assert.NotNull(GameObject.Find(bolt));
             if (halo != null) Assert.False(halo.GetComponent<Behaviour>().enabled);
             Assert.NotEqual(GameObject.Find("RotFrame").transform.position, GameObject.Find("RotHandle").transform.position);
@@ -53,8 +50,10 @@ public class WeaponTests : FightScene
         {
             if (weap != "SniperWeap") Take(weap);
             bool held = weap == "HGWeap" || weap == "AssaultWeap";
-            var flash = GameObject.Find(weap).transform.Find("GunBody/GunFlash").GetChild(0).GetComponent<MeshRenderer>();
-            flash.enabled = false;
+            var w = GameObject.Find(weap).transform;
+            var flash = w.Find("GunBody/GunFlash").GetChild(0).GetComponent<MeshRenderer>();
+            var shot = w.Find("Bolt"); // off until fired, as in the scene
+            flash.enabled = shot.GetComponent<BoxCollider>().enabled = shot.GetComponent<Bolt_scr>().enabled = shot.Find("BGlow").GetComponent<MeshRenderer>().enabled = false;
             Touch("RotFrame", -40, 0, TouchPhase.Began);
             for (int i = 0; i < 40 && GameObject.Find(bolt) == null; i++)
             {
