@@ -9,13 +9,9 @@ public class Video_Scr : MonoBehaviour {
 
 	public void ShowRewardedAd() {
 
-		if(Advertisement.IsReady("rewardedVideo")) {
-			ShowOptions options = new ShowOptions();
-			options.resultCallback = HandleShowResult;
-			Advertisement.Show("rewardedVideo", options);
-		}else {
-			GetComponent<PlayerManager>().VideoFailed();
-		}
+		ShowOptions options = new ShowOptions();
+		options.resultCallback = HandleShowResult;
+		Advertisement.Show("rewardedVideo", options);
 	}
 
 	void HandleShowResult(ShowResult result) {

@@ -16,8 +16,6 @@ namespace UnityEngine.Advertisements
         /// <summary>The answer the next Show gives; only a test sets it.</summary>
         public static ShowResult NextResult = ShowResult.Failed;
 
-        public static bool IsReady(string placementId) { return true; }
-
         public static void Show(string placementId, ShowOptions options)
         {
             ShowResult r = NextResult;
