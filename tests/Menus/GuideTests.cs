@@ -43,5 +43,15 @@ public class GuideTests : MenuScene
 
         guide.CloseGuide();
         AssertLoads("MainMenu");
+
+        Level.Start(1);
+        GameObject.Find("CamMenu").GetComponent<CamMenu_Scr>().GameGuide();
+        Assert.Equal(0f, Time.timeScale);
+        GameObject.Find("GuideFrame").GetComponent<Guide_Scr>().CloseGuide();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.NotNull(GameObject.Find("MoveFrame"));
+        Frames(1);
+        Assert.Null(GameObject.Find("GuideFrame"));
+        Assert.Equal("Map_1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 }

@@ -25,7 +25,8 @@ public class MainMenuTests : MenuScene
         MainMenu();
         Assert.Equal("1", TextOf("DayAmnt_Txt"));
 
-        SaveGame(7, "Map_2", 7);
+        Level.Save(7);
+        Host.Reset(); // a new run
         MainMenu();
         Assert.Equal("7", TextOf("DayAmnt_Txt"));
     }
@@ -41,7 +42,7 @@ public class MainMenuTests : MenuScene
     [Fact]
     public void J4_RefreshTheGame_asks_then_resets_save_and_prefs()
     {
-        SaveGame(9, "Map_4", 12);
+        Level.Save(9, "Map_4");
         PlayerPrefs.SetInt("Test", 1);
         MainMenu();
 

@@ -31,7 +31,7 @@ public class MapSelectTests : MenuScene
     [Fact]
     public void J7_MapSelect_marks_now_map_selects_a_reached_map_and_plays_it()
     {
-        SaveGame(4, "Map_3", 1);
+        Level.Save(1, "Map_3");
         MapSelect();
         for (int i = 1; i <= 21; i++) Assert.Equal("", Unlock(i));
         Assert.Equal("", TextOf("MapInfo_Txt"));
@@ -54,7 +54,7 @@ public class MapSelectTests : MenuScene
     [Fact]
     public void Locked_maps_show_their_level_and_cannot_be_selected()
     {
-        SaveGame(1, "Map_3", 0);
+        Level.Save(0, "Map_3");
         MapSelect();
         for (int i = 1; i <= 21; i++) Assert.Equal("LEVEL 1", Unlock(i));
 

@@ -6,17 +6,6 @@ using Xunit;
 /// the check that a button shows that frame and changes the scene.</summary>
 public abstract class MenuScene : Scene
 {
-    /// <summary>A level scene of an earlier run saves the game through SaveLoad_Scr.</summary>
-    protected static void SaveGame(int day, string map, int best)
-    {
-        Host.BeginScene("Map_1");
-        var s = Obj("LevelManager", null, typeof(SaveLoad_Scr)).GetComponent<SaveLoad_Scr>();
-        Host.StartScene();
-        s.day = day; s.nowMap = map; s.bestScore = best;
-        s.Save();
-        Host.Reset();
-    }
-
     /// <summary>The save file as a new SaveLoad_Scr reads it.</summary>
     protected static SaveLoad_Scr Saved() { return new GameObject("Reader").AddComponent<SaveLoad_Scr>(); }
 
