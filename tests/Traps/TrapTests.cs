@@ -1,7 +1,7 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Contact;
 
 /// <summary>The traps (J31 to J44): placed from their item buttons in a round-300 level (every item
 /// unlocked, 200 tokens), then met by a fight's zombie through a trigger contact.</summary>
@@ -19,37 +19,6 @@ public class TrapTests : Scene
     {
         Press(item + "Btn", Inv.Items_Place);
         return GameObject.FindGameObjectsWithTag(item).Last();
-    }
-
-    /// <summary>Starts the fight; returns its i-th zombie with the given health (ZHealth's child name).</summary>
-    static GameObject Fight(int health = 10)
-    {
-        GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().StartFightPressed();
-        Frames(1);
-        return Zomb(0, health);
-    }
-    static GameObject Zomb(int i, int health = 10)
-    {
-        var z = GameObject.FindGameObjectsWithTag("Zomb")[i];
-        z.transform.Find("ZHealth").GetChild(0).name = health.ToString();
-        return z;
-    }
-    static string Health(GameObject z) { return z.transform.Find("ZHealth").GetChild(0).name; }
-    static void Touch(GameObject trap, GameObject z) { trap.SendMessage("OnTriggerEnter", z.GetComponent<BoxCollider>()); }
-    static void Touch(Transform trap, GameObject z) { Touch(trap.gameObject, z); }
-    /// <summary>Plays of one sound: 1 Gun, 4 Explosion, 11 zhit.</summary>
-    static int Plays(int source) { return GameObject.Find("Audio_Effects").GetComponents<AudioSource>()[source].playCount; }
-    /// <summary>Where the copies of a blast radius (BR_A: "BlastRadiusA", BR_B: "BlastRadiusB") are.</summary>
-    static Vector3[] Blasts(string name)
-    {
-        return GameObject.Find("RigidObj").transform.Cast<Transform>().Where(t => t.name == name + "(Clone)").Select(t => t.position).ToArray();
-    }
-    /// <summary>Runs frames until the condition holds (at most 2000); returns how many ran.</summary>
-    static int FramesUntil(Func<bool> done)
-    {
-        int n = 0;
-        while (!done() && n < 2000) { Frames(1); n++; }
-        return n;
     }
 
     [Fact]
