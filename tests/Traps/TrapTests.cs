@@ -283,8 +283,8 @@ public class TrapTests : Scene
     {
         var turret = Place("Turret");
         var z = Fight(1000);
-        // The zombie's body reaches the turret's head height, 5 units ahead.
-        z.transform.position = new Vector3(0, 0, 5);
+        // The zombie's body reaches the turret's head height, 30 degrees to the left: found by the sweep.
+        z.transform.position = new Vector3(-3, 0, 5);
         z.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
         FramesUntil(() => Health(z) == "999");
         var head = turret.transform.Find("Head");
