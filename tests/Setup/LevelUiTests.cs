@@ -107,7 +107,8 @@ public class LevelUiTests : SetupScene
     [Fact]
     public void J17_Camera_follows_a_moving_player_and_hides_and_shows_its_buttons()
     {
-        StartLevel(1);
+        var buttonsAt = new Vector3(10, 20, 0);
+        StartLevel(1, m => m["CamButtons"].transform.position = buttonsAt);
         var cam = GameObject.Find("MainCamera").transform;
         var player = GameObject.Find("Player");
         var offset = player.transform.position - cam.position;
@@ -119,12 +120,12 @@ public class LevelUiTests : SetupScene
 
         var control = cam.GetComponent<CameraControl_Script>();
         var buttons = GameObject.Find("CamButtons");
-        buttons.transform.position = new Vector3(0, 0, 0);
         control.Activate_Deactivate_CamButtons("Hide");
         Assert.Null(GameObject.Find("CamButtons"));
         Assert.Equal(Hidden, buttons.transform.position);
         control.Activate_Deactivate_CamButtons("Show");
         Assert.NotNull(GameObject.Find("CamButtons"));
+        Assert.Equal(buttonsAt, buttons.transform.position);
         control.Deactivate_Zoom();
         Assert.Null(GameObject.Find("ZoomIn"));
         Assert.Null(GameObject.Find("ZoomOut"));

@@ -42,7 +42,7 @@ public class SetupTests : SetupScene
         Assert.Equal("RigidObj", mine.transform.parent.name);
         Assert.Equal("0", TextOf("Power_Txt"));
         Assert.Equal("1/10", TextOf("MineBtn/Count"));
-        Assert.True(GameObject.Find("PowerUsed") != null);
+        Assert.NotNull(GameObject.Find("PowerUsed"));
         Frames(25);
         Assert.Null(GameObject.Find("PowerUsed"));
     }
@@ -76,7 +76,7 @@ public class SetupTests : SetupScene
         Place("StickyMine");
         Assert.Equal("NOT ENOUGH TOKENS", TextOf("Info_Txt"));
         Assert.Empty(Placed("StickyMine"));
-        Assert.True(GameObject.Find("OutOfPower") != null);
+        Assert.NotNull(GameObject.Find("OutOfPower"));
         Frames(55);
         Assert.Null(GameObject.Find("OutOfPower"));
     }
@@ -152,7 +152,7 @@ public class SetupTests : SetupScene
         for (int i = 0; i < Items.Length; i++)
             Assert.Equal(new Vector3(i, 0, 10), Assert.Single(Placed(Items[i].name)).transform.position);
         Assert.Equal((200 - Items.Sum(i => i.cost)).ToString(), TextOf("Power_Txt"));
-        Assert.True(GameObject.Find("DetonBtn") != null);
+        Assert.NotNull(GameObject.Find("DetonBtn"));
     }
 
     [Fact]
