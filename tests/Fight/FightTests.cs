@@ -19,7 +19,7 @@ public class FightTests : FightScene
         Enemies().StartFightPressed();
         Frames(1);
         foreach (var n in new[] { "StartFight_Btn", "ItemsScroll", "ItemsButtons", "UnlockedFrame" }) Assert.Null(GameObject.Find(n));
-        Assert.True(PlayerPrefs.HasKey("plp_x"));
+        Assert.True(PlayerPrefs.HasKey("plp"));
         Assert.Equal(3, inv.plyGrenade);
         Assert.Equal("3", TextOf("Grenade_Txt"));
         Assert.Equal(new[] { 20, 10, 50, 10 }, new[] { joy.ammo_Sniper, joy.ammo_Rocket, joy.ammo_Assault, joy.ammo_Bigboy });

@@ -87,13 +87,13 @@ public class RoundTests : FightScene
     public void J49_RestartGame_keeps_only_the_tutorial_flag_saves_day_1_and_goes_to_the_menu()
     {
         Fight(5);
-        Assert.True(PlayerPrefs.HasKey("plp_x"));
+        Assert.True(PlayerPrefs.HasKey("plp"));
         Time.timeScale = 0;
         Lm<PlayerManager>().RestartGame();
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Loading());
         Assert.True(PlayerPrefs.HasKey("TutShown"));
-        Assert.False(PlayerPrefs.HasKey("plp_x"));
+        Assert.False(PlayerPrefs.HasKey("plp"));
         Frames(1);
         Assert.Equal(new[] { "MainMenu" }, Host.SceneLog);
         Assert.Equal(1, Saved().day);
