@@ -10,8 +10,6 @@ public abstract class FightScene : Scene
     protected static T Lm<T>() { return GameObject.Find("LevelManager").GetComponent<T>(); }
     protected static PlayerJoystick_Script Joy() { return GameObject.Find("Player").GetComponent<PlayerJoystick_Script>(); }
     protected static GameObject[] Zombs() { return GameObject.FindGameObjectsWithTag("Zomb"); }
-    protected static string Health(GameObject z) { return z.transform.Find("ZHealth").GetChild(0).name; }
-    protected static int Plays(int source) { return GameObject.Find("Audio_Effects").GetComponents<AudioSource>()[source].playCount; }
 
     /// <summary>Adds one more scene object (a Spec line) at a spot, from a level's extra callback.</summary>
     protected static void Put(Dictionary<string, GameObject> m, string line, Vector3 at)

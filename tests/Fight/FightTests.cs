@@ -94,10 +94,10 @@ public class FightTests : FightScene
         var spot = new Vector3(2, 0, 3);
         z.transform.position = spot;
         Enemies().ReduceHealth(z, 6, 2);
-        Assert.Equal("4", Health(z));
+        Assert.Equal("4", Contact.Health(z));
         Assert.Equal("4", TextOf("ZRemain_Txt"));
         Enemies().ReduceHealth(z, 4, 6);
-        Assert.Equal("6", Health(z));
+        Assert.Equal("6", Contact.Health(z));
         Assert.Contains(z.transform.position, GameObject.FindGameObjectsWithTag("Respawn").Select(r => r.transform.position));
         Assert.True(z.GetComponent<NavMeshAgent>().enabled && z.GetComponent<BoxCollider>().enabled);
         Assert.Equal("3", TextOf("ZRemain_Txt"));
@@ -121,7 +121,7 @@ public class FightTests : FightScene
             var z = Zombs()[kept.Count % Zombs().Length];
             Enemies().ReduceHealth(z, 1, 1);
             Frames(1);
-            kept.Add(z != null ? Health(z) : "gone");
+            kept.Add(z != null ? Contact.Health(z) : "gone");
         }
         Assert.Equal(new[] { "0", "6", "gone", "gone", "gone", "gone" }, kept);
         Assert.Equal("0", TextOf("ZRemain_Txt"));

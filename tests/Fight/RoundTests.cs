@@ -35,7 +35,7 @@ public class RoundTests : FightScene
     public void J48_A_won_round_pauses_on_its_frame_and_a_free_continue_loads_the_next_day()
     {
         Fight(2, m => m["ScreenCenter_Pos"].transform.position = new Vector3(1, 2, 0));
-        int states = Plays(9);
+        int states = Contact.Plays(9);
         while (Zombs().Length > 0) { Enemies().ReduceHealth(Zombs()[0], 1, 1); Frames(1); }
         Assert.Equal(("CLEARED!!!", "NEXT ROUND!!!"), (TextOf("LevelCleared_Txt"), TextOf("Cont_Txt")));
         Assert.Equal(0f, Time.timeScale);
@@ -43,7 +43,7 @@ public class RoundTests : FightScene
         Assert.False(Shown("WatchVideo_Txt") || Shown("VideoFailed_Txt"));
         Assert.Null(GameObject.Find("MoveFrame"));
         Assert.Null(GameObject.Find("GrenadeBtn"));
-        Assert.Equal(states + 1, Plays(9));
+        Assert.Equal(states + 1, Contact.Plays(9));
         Lm<PlayerManager>().NextBattle();
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Loading());

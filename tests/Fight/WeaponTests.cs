@@ -148,7 +148,7 @@ public class WeaponTests : FightScene
         foreach (var g in z) g.name = "Walker"; // keeps its health when it respawns
         foreach (var (name, i) in new[] { ("ABolt", 0), ("SNBolt", 1), ("HGBolt", 2), ("RKTBolt", 3) })
             Bolt(name).SendMessage("OnTriggerEnter", z[i].GetComponent<Collider>());
-        Assert.Equal(new[] { "4", "0", "0", "6" }, z.Select(Health));
+        Assert.Equal(new[] { "4", "0", "0", "6" }, z.Select(Contact.Health));
         Assert.Equal("4", TextOf("ZRemain_Txt"));
         var sniperBolt = GameObject.Find("SNBolt");
         var gas = Obj("GasTank", null, typeof(BoxCollider));
