@@ -38,8 +38,8 @@ public static class Level
         // Fight
         "EnemyManager:EnemyManager_Scr,ZAnim_Scr", "ZRemain_Txt:Text", "Day_Txt:Text", "ZDeadShade:Image",
         "Respawn_1#Respawn:MeshRenderer", "Respawn_2#Respawn:MeshRenderer", "Goal_1#Goal:BoxCollider,Goal_Scr",
-        "Zombie#Zomb:BoxCollider,Rigidbody,NavMeshAgent", "Zombie/ZHealth", "Zombie/ZHealth/6", "Zombie/NpcGoal", "Zombie/NpcGoal/None",
-        "Zombie/Hip", "Zombie/Hip/Leg1", "Zombie/Hip/Leg_2",
+        "Zomb#Zomb:BoxCollider,Rigidbody,NavMeshAgent", "Zomb/ZHealth", "Zomb/ZHealth/6", "Zomb/NpcGoal", "Zomb/NpcGoal/None",
+        "Zomb/Hip", "Zomb/Hip/Leg1", "Zomb/Hip/Leg_2",
         "WeapAmmo#WeapAmmo:BoxCollider", "WeapAmmo/AmmoLight:SpriteRenderer",
         "Item_Grenade:Rigidbody,Grenade_Scr,SphereCollider", "Item_Grenade/Trail_1:TrailRenderer",
         "ZAnim_1", "ZAnim_2",
@@ -76,7 +76,7 @@ public static class Level
         made["Goal_1"].transform.position = new Vector3(0, 0, -20);
         made["Respawn_2"].transform.position = new Vector3(5, 0, 20);
         made["Respawn_1"].transform.position = new Vector3(-5, 0, 20);
-        made["Zombie"].transform.position = new Vector3(0, 0, 30);
+        made["Zomb"].transform.position = new Vector3(0, 0, 30);
         made["Floor"].transform.position = new Vector3(0, -1, 0);
         made["Floor"].transform.localScale = new Vector3(100, 1, 100);
         extra?.Invoke(made);

@@ -17,13 +17,12 @@ public abstract class FightScene : Scene
         Level.Build(new[] { line }, m)[line.Split('#', ':')[0]].transform.position = at;
     }
 
-    /// <summary>A level of the given round with its fight started: the zombie template named as the
-    /// scripts expect, the joysticks apart on the screen (move left, aim right).</summary>
+    /// <summary>A level of the given round with its fight started, the joysticks apart on the
+    /// screen (move left, aim right).</summary>
     protected static void Fight(int day, Action<Dictionary<string, GameObject>> extra = null)
     {
         Level.Start(day, extra: m =>
         {
-            m["Zombie"].name = "Zomb";
             foreach (var n in new[] { "MoveFrame", "MoveHandle" }) m[n].transform.position = new Vector3(0.2f, 0.2f, 0);
             foreach (var n in new[] { "RotFrame", "RotHandle" }) m[n].transform.position = new Vector3(0.8f, 0.2f, 0);
             extra?.Invoke(m);
