@@ -11,7 +11,6 @@ namespace UnityEngine
         public Texture() { }
         public Texture(string name) { this.name = name; }
     }
-    public class Texture2D : Texture { }
     public class Sprite : Object
     {
         public Sprite() { }
@@ -20,8 +19,7 @@ namespace UnityEngine
     public class Material : Object
     {
         public Texture mainTexture;
-        public Color color = Color.white;
-        internal Material Copy() { return new Material { name = name, mainTexture = mainTexture, color = color }; }
+        internal Material Copy() { return new Material { name = name, mainTexture = mainTexture }; }
     }
 
     public abstract class Collider : Component
@@ -85,8 +83,6 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     /// <summary>Keeps velocity and spin; a force changes them by force / mass. Nothing moves it.</summary>
     public class Rigidbody : Component
     {
@@ -94,69 +90,47 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public float mass = 1f;
         public bool useGravity = true;
-        public bool isKinematic;
-        public float drag;
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            velocity += mode == ForceMode.VelocityChange || mode == ForceMode.Acceleration ? force : force / mass;
-        }
+        public void AddForce(Vector3 force) { velocity += force / mass; }
         public void AddTorque(Vector3 torque) { angularVelocity += torque / mass; }
-        public void AddTorque(Vector3 torque, ForceMode mode) { AddTorque(torque); }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material material = new Material();
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         internal override void ResetCopy() { material = material?.Copy(); }
     }
     public class MeshRenderer : Renderer { }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
     public class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[2];
-        public bool useWorldSpace = true;
-        public int positionCount { get { return points.Length; } set { Array.Resize(ref points, value); } }
-        public void SetPosition(int index, Vector3 position) { if (index >= points.Length) positionCount = index + 1; points[index] = position; }
+        public void SetPosition(int index, Vector3 position) { if (index >= points.Length) Array.Resize(ref points, index + 1); points[index] = position; }
         public Vector3 GetPosition(int index) { return points[index]; }
-        public void SetVertexCount(int n) { positionCount = n; }
         internal override void ResetCopy() { base.ResetCopy(); points = (Vector3[])points.Clone(); }
     }
-    public class TrailRenderer : Renderer
-    {
-        public float time = 1f;
-        public void Clear() { }
-    }
+    public class TrailRenderer : Renderer { }
 
     /// <summary>A legacy screen picture: its pixel rectangle is pixelInset around its viewport position.</summary>
     public class GUITexture : Behaviour
     {
-        public Texture texture;
-        public Color color = Color.white;
         public Rect pixelInset = new Rect(-50, -50, 100, 100);
 
-        public Rect GetScreenRect()
+        public bool HitTest(Vector3 screenPosition)
         {
             Vector3 p = transform.position;
-            return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height);
+            return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height).Contains(screenPosition);
         }
-        public bool HitTest(Vector3 screenPosition) { return GetScreenRect().Contains(screenPosition); }
     }
 
     /// <summary>Holds its field of view and projects points; draws nothing.</summary>
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float orthographicSize = 5f;
 
         static Camera mainCache;
         internal static void ResetMain() { mainCache = null; }
@@ -185,49 +159,22 @@ namespace UnityEngine
             float nx = local.x * f / aspect / z, ny = local.y * f / z;
             return new Vector3((nx + 1f) / 2f * Screen.width, (ny + 1f) / 2f * Screen.height, local.z);
         }
-        public Ray ScreenPointToRay(Vector3 s)
-        {
-            float f = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
-            float aspect = (float)Screen.width / Screen.height;
-            var d = new Vector3((s.x / Screen.width * 2f - 1f) * f * aspect, (s.y / Screen.height * 2f - 1f) * f, 1f);
-            return new Ray(transform.position, transform.rotation * d);
-        }
     }
-
-    public class Light : Behaviour
-    {
-        public float intensity = 1f;
-        public float range = 10f;
-        public Color color = Color.white;
-    }
-
-    public class AudioClip : Object { }
 
     /// <summary>Counts plays; isPlaying stays true until the end of the frame after a Play.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-        public float pitch = 1f;
-        public bool loop;
-        public bool mute;
         public int playCount;
         internal int playingUntilFrame = -1;
         public bool isPlaying { get { return playingUntilFrame >= Time.frameCount; } }
         public void Play() { playCount++; playingUntilFrame = Time.frameCount + 1; }
-        public void PlayOneShot(AudioClip c) { Play(); }
-        public void Stop() { playingUntilFrame = -1; }
         internal override void ResetCopy() { playCount = 0; playingUntilFrame = -1; }
     }
-
-    internal static class Audio { internal static void EndFrame() { } }
 
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
 }
 
 namespace UnityEngine.AI
@@ -236,11 +183,7 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float stoppingDistance;
-        public bool isStopped;
         public Vector3 destination;
-        public bool SetDestination(Vector3 target) { destination = target; return true; }
         public bool Warp(Vector3 position) { transform.position = position; return true; }
-        public void ResetPath() { }
     }
 }

@@ -13,9 +13,7 @@ namespace UnityEngine
         public static float deltaTime = 1f / 60f;
         public static float unscaledDeltaTime = 1f / 60f;
         public static float timeScale = 1f;
-        public static float time;
         public static int frameCount;
-        public static float fixedDeltaTime = 0.02f;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -24,9 +22,6 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
-        public Vector2 deltaPosition;
-        public int tapCount;
     }
 
     /// <summary>Touches are set by the host; nothing reads a real screen.</summary>
@@ -35,13 +30,7 @@ namespace UnityEngine
         public static Touch[] touches = new Touch[0];
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
-        public static bool GetKeyDown(KeyCode k) { return false; }
-        public static bool GetKey(KeyCode k) { return false; }
-        public static bool GetMouseButtonDown(int b) { return false; }
-        public static Vector3 mousePosition;
     }
-
-    public enum KeyCode { None, Escape, Space, Return }
 
     public static class Screen
     {
@@ -67,9 +56,6 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static int targetFrameRate = 60;
     }
 
     /// <summary>Preferences kept in prefs.json in persistentDataPath, written on every change.</summary>
@@ -128,12 +114,9 @@ namespace UnityEngine
         public static void Save() { Write(); }
     }
 
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-
     /// <summary>Ray tests only; nothing is simulated.</summary>
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
             hit = default(RaycastHit);
@@ -142,17 +125,8 @@ namespace UnityEngine
             hit = hits[0];
             return true;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
-        {
-            return Raycast(new Ray(origin, direction), out hit, maxDistance);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-        {
-            RaycastHit h;
-            return Raycast(new Ray(origin, direction), out h, maxDistance);
-        }
         /// <summary>Every enabled collider of an active object along the ray, nearest first.</summary>
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
+        static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
         {
             var list = new List<RaycastHit>();
             foreach (var g in Host.SceneObjects())
@@ -176,7 +150,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
     }
 
     public static class SceneManager
@@ -185,6 +158,5 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return new Scene { name = activeName }; }
         /// <summary>The change happens at the end of the frame; the host builds the new scene's objects.</summary>
         public static void LoadScene(string sceneName) { Host.pendingScene = sceneName; }
-        public static void LoadScene(int index) { Host.pendingScene = index.ToString(); }
     }
 }

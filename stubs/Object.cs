@@ -30,28 +30,12 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Host.QueueDestroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Host.QueueDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
 
         public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation); }
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            var o = Host.Clone(original, null, null);
-            Host.GameObjectOf(o).transform.SetParent(parent, false);
-            return o;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (var g in Host.SceneObjects())
-                if (g.activeInHierarchy) { var c = g.GetComponent<T>(); if (c != null) return c; }
-            return null;
-        }
     }
-
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class GameObject : Object
     {
@@ -60,7 +44,6 @@ namespace UnityEngine
         internal bool inScene;
         internal bool awoken;
         public string tag = "Untagged";
-        public int layer;
         Transform _transform;
 
         public GameObject() : this("New Game Object") { }
@@ -81,7 +64,6 @@ namespace UnityEngine
         {
             get { return activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public void SetActive(bool value)
         {
@@ -89,8 +71,6 @@ namespace UnityEngine
             activeSelfValue = value;
             if (value && inScene && activeInHierarchy) Host.AwakeTree(this);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type t)
@@ -108,19 +88,7 @@ namespace UnityEngine
             foreach (var c in components) if (!c.destroyed && t.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string typeName)
-        {
-            foreach (var c in components) if (!c.destroyed && c.GetType().Name == typeName) return c;
-            return null;
-        }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
-        public T GetComponentInChildren<T>()
-        {
-            var c = GetComponent<T>();
-            if (c != null) return c;
-            foreach (var ch in transform.children) { if (!ch.gameObject.activeSelf) continue; var r = ch.gameObject.GetComponentInChildren<T>(); if (r != null) return r; }
-            return default(T);
-        }
         public T[] GetComponentsInChildren<T>()
         {
             var l = new List<T>(GetComponents<T>());
@@ -161,7 +129,6 @@ namespace UnityEngine
             foreach (var g in Host.SceneObjects()) if (g.tag == tag && g.activeInHierarchy) return g;
             return null;
         }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Host.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -177,13 +144,7 @@ namespace UnityEngine
         public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
 
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return gameObjectRef.GetComponent(t); }
-        public Component GetComponent(string t) { return gameObjectRef.GetComponent(t); }
         public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
-        public bool CompareTag(string t) { return gameObjectRef.tag == t; }
-        public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
 
         /// <summary>Called on a copy made by Instantiate: drop the original's engine bookkeeping.</summary>
@@ -193,7 +154,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class Coroutine
@@ -210,7 +170,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class WaitForEndOfFrame : YieldInstruction { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -236,8 +195,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { timers.Clear(); }
         public void CancelInvoke(string methodName) { timers.RemoveAll(t => t.method == methodName); }
-        public bool IsInvoking() { return timers.Count > 0; }
-        public bool IsInvoking(string methodName) { return timers.Any(t => t.method == methodName); }
 
         public Coroutine StartCoroutine(System.Collections.IEnumerator routine)
         {
@@ -246,14 +203,8 @@ namespace UnityEngine
             Host.StepCoroutine(this, co);
             return co;
         }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = Host.FindMethod(GetType(), methodName);
-            return StartCoroutine((System.Collections.IEnumerator)m.Invoke(this, null));
-        }
-        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
 
-        public static void print(object message) { Debug.Log(message); }
+        public static void print(object message) { Console.WriteLine(message); }
     }
 }

@@ -31,7 +31,6 @@ namespace UnityEngine
             var g = new GameObject(e.GetProperty("name").GetString(), false);
             if (e.TryGetProperty("tag", out var tag)) g.tag = tag.GetString();
             if (e.TryGetProperty("active", out var act)) g.activeSelfValue = act.GetBoolean();
-            if (e.TryGetProperty("layer", out var layer)) g.layer = layer.GetInt32();
             var t = g.transform;
             if (parent != null) { t.parentRef = parent; parent.children.Add(t); }
             if (e.TryGetProperty("position", out var p)) t.localPosition = Vec(p);

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform parentRef;
@@ -15,7 +13,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return parentRef; } set { SetParent(value, true); } }
-        public Transform root { get { var t = this; while (t.parentRef != null) t = t.parentRef; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
@@ -34,9 +31,8 @@ namespace UnityEngine
         {
             get { return parentRef == null ? localScale : Vector3.Scale(parentRef.lossyScale, localScale); }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
 
@@ -47,8 +43,6 @@ namespace UnityEngine
             Vector3 l = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -70,18 +64,10 @@ namespace UnityEngine
             parentRef.children.Remove(this);
             parentRef.children.Add(this);
         }
-        public void SetAsFirstSibling()
-        {
-            if (parentRef == null) return;
-            parentRef.children.Remove(this);
-            parentRef.children.Insert(0, this);
-        }
-        public int GetSiblingIndex() { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
         public void DetachChildren()
         {
             foreach (var c in children.ToArray()) c.SetParent(null, true);
         }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
 
         /// <summary>Finds a direct child by name, or a path of names "a/b".</summary>
         public Transform Find(string n)
@@ -96,31 +82,15 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) { return Find(n); }
 
         public void SetPositionAndRotation(Vector3 pos, Quaternion rot) { position = pos; rotation = rot; }
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Vector3 target) { LookAt(target, Vector3.up); }
-        public void LookAt(Vector3 target, Vector3 worldUp)
+        public void LookAt(Transform target)
         {
-            Vector3 d = target - position;
-            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
+            Vector3 d = target.position - position;
+            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
         }
-        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-        public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
-        public void Rotate(Vector3 euler, Space space)
-        {
-            Quaternion q = Quaternion.Euler(euler);
-            if (space == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-        public void Rotate(Vector3 axis, float angle, Space space)
-        {
-            if (space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
+        /// <summary>Turns by Euler angles about the object's own axes.</summary>
+        public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
@@ -128,11 +98,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
         /// <summary>Moves along the object's own axes.</summary>
-        public void Translate(Vector3 t) { Translate(t, Space.Self); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-        public void Translate(Vector3 t, Space space)
-        {
-            position += space == Space.Self ? rotation * t : t;
-        }
+        public void Translate(Vector3 t) { position += rotation * t; }
     }
 }

@@ -4,23 +4,13 @@ using UnityEngine;
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
-    {
-        public Color color = Color.white;
-    }
-    public class Text : Graphic
+    public class Text : Behaviour
     {
         public string text = "";
-        public int fontSize = 14;
     }
-    public class Image : Graphic
+    public class Image : Behaviour
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
-    }
-    public class Button : Behaviour
-    {
-        public bool interactable = true;
     }
 }
 
@@ -40,7 +30,6 @@ namespace UnityEngine.EventSystems
                 if (currentSystem == null) currentSystem = new GameObject("EventSystem").AddComponent<EventSystem>();
                 return currentSystem;
             }
-            set { currentSystem = value; }
         }
         public GameObject currentSelectedGameObject { get { return selected; } }
         public void SetSelectedGameObject(GameObject g) { selected = g; }
