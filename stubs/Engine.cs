@@ -62,7 +62,6 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static string loadedFrom;
-        static Dictionary<string, JsonElement> raw;
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "prefs.json"); } }
@@ -78,7 +77,7 @@ namespace UnityEngine
                     values.Clear();
                     if (File.Exists(f))
                     {
-                        raw = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(f));
+                        var raw = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(f));
                         foreach (var kv in raw)
                         {
                             var e = kv.Value;
