@@ -160,7 +160,6 @@ namespace UnityEngine
     {
         internal System.Collections.IEnumerator routine;
         internal float wait;
-        internal Coroutine inner;
         internal bool done;
     }
 
