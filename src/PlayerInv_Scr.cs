@@ -884,10 +884,10 @@ public class PlayerInv_Scr : MonoBehaviour
         }
 
         // Matches only when the save's counts and the current costs agree with what Load_SetUp
-        // charged. A different day, cap or cost gives a mismatch.
+        // charged. A save that costs more than the day's budget (tokens below zero) is a mismatch.
         int power = totalSaveLoad + currentPP;
 
-        if(power != power_Total)
+        if(power != power_Total || currentPP < 0)
         {
             // Deletes every save key, destroys every placed item and restores powerAmnt to
             // power_Total.
@@ -2222,6 +2222,8 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                // Untagged first, as in Return_Power, so that ShowPower below no longer counts it.
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2237,6 +2239,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2252,6 +2255,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2267,6 +2271,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2282,6 +2287,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2297,6 +2303,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2312,6 +2319,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2330,6 +2338,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2345,6 +2354,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2360,6 +2370,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2375,6 +2386,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2390,6 +2402,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2410,6 +2423,7 @@ public class PlayerInv_Scr : MonoBehaviour
                 // blaster when placed.
                 Destroy(getObjArray[objAmt].GetComponent<Blaster_Scr>().blTarget.gameObject);
 
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 
@@ -2425,6 +2439,7 @@ public class PlayerInv_Scr : MonoBehaviour
             {
                 //SHOW TAKEN ICONS
                 Show_TakenEffect(getObjArray[objAmt].transform.position);
+                getObjArray[objAmt].tag = "Untagged";
                 Destroy(getObjArray[objAmt]);
             }
 

@@ -18,7 +18,8 @@ public static class Level
         "SniperWeap#SniperWeap:Sniper_Scr", "AssaultWeap#AssaultWeap", "RocketWeap#RocketWeap:Rocket_Scr",
         "BigboyWeap#BigboyWeap", "BigboyWeap/BBTarg:SpriteRenderer", "HGWeap#HGWeap:BoxCollider,HG_Scr", "BBTClone:SpriteRenderer",
         "Dead_Player", "Dead_Farmer1", "Dead_OfficeMan1", "Dead_OfficeMan2", "Dead_OfficeMan3",
-        // Level manager and camera
+        // Level manager (after the message line, whose Start the manager's start-up wipe needs) and camera
+        "Info_Txt:Text,Info_Scr", "InfoBkg:Image",
         "LevelManager:SaveLoad_Scr,Effects_Scr,Anim_Scr,AmmoManager_Scr,PlayerInv_Scr,PlayerManager,Video_Scr,Manager_Scr",
         "MainCamera#MainCamera:Camera,CameraControl_Script", "CamSecond:Camera", "CamMenu:CamMenu_Scr",
         "CamButtons", "ZoomIn", "ZoomOut", "Gears", "PauseBtn:Image",
@@ -29,7 +30,7 @@ public static class Level
         "PlaceRemoveSelect", "Place_Btn", "Remove_Btn", "InvSelect", "InvItems",
         "DetonBtn", "DetonBtn/GotArrow:Image", "GrenadeBtn", "GrenadeBtn/GotArrow:Image", "Grenade_Txt:Text",
         "WeapSwitches", "HoldWeap_Image:Image", "WeapName_Txt:Text",
-        "Info_Txt:Text,Info_Scr", "InfoBkg:Image", "PlayerInfo_Txt:Text", "UnlockedItem_Img:Image",
+        "PlayerInfo_Txt:Text", "UnlockedItem_Img:Image",
         "UnlockedFrame:Unlocked_Scr", "UnlockedFrame/UnlockedItem_Txt:Text", "TutorialFrame:Tutorial_Scr",
         "AskFrame:AskFrame_Scr", "Ask_txt:Text", "Ask2_txt:Text", "ItemDesc_Txt:Text",
         "Ph_1:MeshRenderer", "Ph_2:MeshRenderer", "Ph_3:MeshRenderer", "Ph_4:MeshRenderer",

@@ -135,6 +135,13 @@ public class SetupTests : SetupScene
         Assert.Equal(new Vector3(7, 0, 2), mine.transform.position);
         Assert.Equal("4", TextOf("Power_Txt"));
         Assert.Equal("1/10", TextOf("MineBtn/Count"));
+
+        PlayerPrefs.SetInt("ma", 40); // an edited save that the day's 6 tokens cannot pay for
+        PlayerPrefs.Save();
+        StartLevel(3);
+        Assert.Empty(Placed("Mine"));
+        Assert.Equal(("6", "0/10"), (TextOf("Power_Txt"), TextOf("MineBtn/Count")));
+        Assert.False(PlayerPrefs.HasKey("ma") || PlayerPrefs.HasKey("mp0"));
     }
 
     [Fact]
@@ -168,6 +175,7 @@ public class SetupTests : SetupScene
         Ask.Yes_Pressed();
         Assert.Equal("CLEARED SETUP", TextOf("Info_Txt"));
         Assert.Equal("6", TextOf("Power_Txt"));
+        Assert.Equal("0/10", TextOf("MineBtn/Count"));
         Assert.False(PlayerPrefs.HasKey("ma"));
         Frames(1);
         Assert.Empty(Placed("Mine"));
