@@ -9,6 +9,9 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class AskFrame_Scr : MonoBehaviour {
 
+	// True while the dialog holds the pause it started, so closing it unpauses only that pause.
+	bool pausedByAsk;
+
 	public void ShowAskFrame()
 	{
 		// Ignores calls without a selected UI object, so it works only from UI button clicks.
@@ -40,6 +43,7 @@ public class AskFrame_Scr : MonoBehaviour {
 			// time stays stopped.
 			if(Time.timeScale == 1)
 			{
+				pausedByAsk = true;
 				GameObject.Find ("CamMenu").GetComponent<CamMenu_Scr> ().PauseGame ();
 			}
 			else
@@ -87,7 +91,12 @@ public class AskFrame_Scr : MonoBehaviour {
 		string theAsk = GameObject.Find ("Ask_txt").GetComponent<Text> ().text; 
 		GameObject.Find ("Ask_txt").GetComponent<Text> ().text = string.Empty;
 		transform.position = GameObject.Find("Hide_Pos").transform.position;
-		// PauseGame is called again here, to undo the pause started when the dialog opened.
-		GameObject.Find ("CamMenu").GetComponent<CamMenu_Scr> ().PauseGame ();
+		// PauseGame is called again here, to undo the pause started when the dialog opened; a game
+		// that was paused before the dialog stays paused.
+		if(pausedByAsk)
+		{
+			pausedByAsk = false;
+			GameObject.Find ("CamMenu").GetComponent<CamMenu_Scr> ().PauseGame ();
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using UnityEngine;
@@ -23,13 +24,15 @@ public class MainMenu_Scr : MonoBehaviour {
 		if(File.Exists(Application.persistentDataPath + "/SystemsPart.prt")) {
 			
 			BinaryFormatter bFormat = new BinaryFormatter();
+			// Only the saved-game class may be built from the file; a corrupt or foreign file reads as no save.
+			bFormat.Binder = new Tutorial_Manager.Binder();
 
 			FileStream fStream = File.Open(Application.persistentDataPath + "/SystemsPart.prt", FileMode.Open);
 
-			Tutorial_Manager data = (Tutorial_Manager)bFormat.Deserialize(fStream);
-			fStream.Close();
+			Tutorial_Manager data = null;
+			try { data = bFormat.Deserialize(fStream) as Tutorial_Manager; } catch (SerializationException) { } finally { fStream.Close(); }
 
-			GameObject.Find("DayAmnt_Txt").GetComponent<Text>().text = data.day.ToString();			
+			GameObject.Find("DayAmnt_Txt").GetComponent<Text>().text = data != null ? data.day.ToString() : "1";			
 		
 		}else {
 		
@@ -58,6 +61,7 @@ public class MainMenu_Scr : MonoBehaviour {
 			
 			Invoke("Reset_MenuState", lgth * Time.deltaTime / Time.timeScale);
 			GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("Electro");
+			return;
 			
 		}else {
 		

@@ -12,8 +12,8 @@ public class MapSelect_Scr : MonoBehaviour {
 
     private SaveLoad_Scr saveLoad_Scr;
     /// <summary>
-    /// Picks which limit table Start fills. It is set to true in Start before it is read, so the
-    /// release table never runs while that assignment stays.
+    /// Picks which limit table Start fills: the release table when false, the testing table when
+    /// true.
     /// </summary>
     private bool testing;
 
@@ -58,9 +58,9 @@ public class MapSelect_Scr : MonoBehaviour {
 
         saveLoad_Scr = GetComponent<SaveLoad_Scr>();
 
-        // With this set to true, every map uses limit 1, so any bestScore of 1 or more unlocks all
-        // maps, and a score of 0 still locks all of them.
-        testing = true;
+        // The release table applies. Set to true, every map would use limit 1, so any bestScore of 1
+        // or more would unlock all maps.
+        testing = false;
 
         // Map Select limit #Release#
         if (!testing) {

@@ -1722,7 +1722,9 @@ public class PlayerInv_Scr : MonoBehaviour
     /// </summary>
     void Show_NoMorePower()
     {
-        // Hides any marker already showing before showing it again.
+        // Hides any marker already showing before showing it again, and stops its pending hide so
+        // it cannot cut the new marker short.
+        CancelInvoke("Reset_OutOfPower");
         Reset_OutOfPower();
 
         info_Scr.ShowInfo("NOT ENOUGH TOKENS");

@@ -1,10 +1,12 @@
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using UnityEngine;
 
 /// <summary>
 /// Keeps the round, current map, best round and free continues, loaded in Awake from SystemsPart.prt
-/// and written back by Save. Without the file it starts on round 1 of "Map_1".
+/// and written back by Save. Without the file, or with one that holds no saved game, it starts on
+/// round 1 of "Map_1".
 /// </summary>
 public class SaveLoad_Scr : MonoBehaviour {
 
@@ -16,12 +18,16 @@ public class SaveLoad_Scr : MonoBehaviour {
 
 	void Awake() {
 
+		Tutorial_Manager data = null;
 		if(File.Exists(Application.persistentDataPath + "/SystemsPart.prt")) {
 
 			BinaryFormatter bFormat = new BinaryFormatter();
+			bFormat.Binder = new Tutorial_Manager.Binder();
 			FileStream fStream = File.Open(Application.persistentDataPath + "/SystemsPart.prt", FileMode.Open);
-			Tutorial_Manager data = (Tutorial_Manager)bFormat.Deserialize(fStream);
-			fStream.Close();
+			try { data = bFormat.Deserialize(fStream) as Tutorial_Manager; } catch (SerializationException) { } finally { fStream.Close(); }
+		}
+
+		if(data != null) {
 
 			day = data.day;
 			nowMap = data.nowMap;

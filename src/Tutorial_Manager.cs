@@ -9,4 +9,16 @@ public class Tutorial_Manager {
 	public int bestScore;
 	public int vidAmnt;
 	public int vid_Max;
+
+	/// <summary>
+	/// Lets the formatter that reads SystemsPart.prt build this class only; any other type named in
+	/// the file is refused with a SerializationException.
+	/// </summary>
+	public sealed class Binder : System.Runtime.Serialization.SerializationBinder {
+
+		public override System.Type BindToType(string assemblyName, string typeName) {
+			if(typeName == typeof(Tutorial_Manager).FullName) { return typeof(Tutorial_Manager); }
+			throw new System.Runtime.Serialization.SerializationException("Not a saved game: " + typeName);
+		}
+	}
 }

@@ -29,6 +29,15 @@ public class MainMenuTests : MenuScene
         Host.Reset(); // a new run
         MainMenu();
         Assert.Equal("7", TextOf("DayAmnt_Txt"));
+
+        // A save file that holds no saved game reads as no save.
+        string path = Application.persistentDataPath + "/SystemsPart.prt";
+        using (var f = System.IO.File.Create(path))
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(f, new System.Collections.Generic.List<int> { 7 });
+        Host.Reset();
+        MainMenu();
+        Assert.Equal("1", TextOf("DayAmnt_Txt"));
+        Assert.Equal((1, "Map_1"), (Saved().day, Saved().nowMap));
     }
 
     [Fact]

@@ -31,20 +31,26 @@ public class MapSelectTests : MenuScene
     [Fact]
     public void J7_MapSelect_marks_now_map_selects_a_reached_map_and_plays_it()
     {
-        Level.Save(1, "Map_3");
+        Level.Save(60, "Map_3");
         MapSelect();
-        for (int i = 1; i <= 21; i++) Assert.Equal("", Unlock(i));
+        for (int i = 1; i <= 13; i++) Assert.Equal("", Unlock(i));
+        Assert.Equal("LEVEL 65", Unlock(14));
+        Assert.Equal("LEVEL 100", Unlock(21));
         Assert.Equal("", TextOf("MapInfo_Txt"));
         Assert.Equal(new Vector3(30, 5, 0), Icon());
 
-        Press("Map_12", select.SelectMap);
-        Assert.Equal("MAP 12 Selected", TextOf("MapInfo_Txt"));
-        Assert.Equal(new Vector3(120, 5, 0), Icon());
-        Assert.Equal("Map_12", Saved().nowMap);
+        Press("Map_13", select.SelectMap);
+        Assert.Equal("MAP 13 Selected", TextOf("MapInfo_Txt"));
+        Assert.Equal(new Vector3(130, 5, 0), Icon());
+        Assert.Equal("Map_13", Saved().nowMap);
         Assert.Equal(1, audio.electro.playCount);
 
+        Press("Map_14", select.SelectMap);
+        Assert.Equal("UNLOCKED AT LEVEL 65", TextOf("MapInfo_Txt"));
+        Assert.Equal("Map_13", Saved().nowMap);
+
         select.PlayGame();
-        AssertLoads("Map_12");
+        AssertLoads("Map_13");
 
         MapSelect();
         select.BacktoMainMenu();
@@ -56,10 +62,11 @@ public class MapSelectTests : MenuScene
     {
         Level.Save(0, "Map_3");
         MapSelect();
-        for (int i = 1; i <= 21; i++) Assert.Equal("LEVEL 1", Unlock(i));
+        for (int i = 2; i <= 21; i++) Assert.Equal("LEVEL " + (i - 1) * 5, Unlock(i));
+        Assert.Equal("LEVEL 1", Unlock(1));
 
         Press("Map_5", select.SelectMap);
-        Assert.Equal("UNLOCKED AT LEVEL 1", TextOf("MapInfo_Txt"));
+        Assert.Equal("UNLOCKED AT LEVEL 20", TextOf("MapInfo_Txt"));
         Assert.Equal(1, audio.cameraRotate.playCount);
         Assert.Equal(new Vector3(30, 5, 0), Icon());
         Assert.Equal("Map_3", Saved().nowMap);

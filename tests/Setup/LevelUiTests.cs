@@ -18,6 +18,13 @@ public class LevelUiTests : SetupScene
         Assert.Equal(Hidden, GameObject.Find("AskFrame").transform.position);
         Assert.Equal(1f, Time.timeScale);
 
+        // Opened while the player had paused, No leaves the game paused.
+        CamMenu.PauseGame();
+        Press("ExitBtn", Ask.ShowAskFrame);
+        Ask.No_Pressed();
+        Assert.Equal(0f, Time.timeScale);
+        CamMenu.PauseGame();
+
         Press("ExitBtn", Ask.ShowAskFrame);
         Ask.Yes_Pressed();
         Assert.Equal(1f, Time.timeScale);
