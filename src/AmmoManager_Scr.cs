@@ -14,12 +14,9 @@ public class AmmoManager_Scr : MonoBehaviour {
 
     void Awake() {
         ply = GameObject.Find("Player");
-        // The player reference is taken in Awake so other scripts can call these methods from
-        // their Start.
+        // The player and audio references are taken in Awake so other scripts can call these
+        // methods from their Start.
         PJoy_Script = ply.GetComponent<PlayerJoystick_Script>();
-    }
-
-    void Start() {
         audEff_Scr = GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>();
     }
 

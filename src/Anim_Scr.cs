@@ -164,6 +164,11 @@ public class Anim_Scr : MonoBehaviour {
 				// passed in (e.g. "AssaultWeap").
 				GameObject.FindWithTag(_It).transform.SetPositionAndRotation(itPos_2.transform.position, itPos_2.transform.rotation);
 				GameObject.FindWithTag(_It).transform.parent = itPos_2.transform;
+				// The slot the weapon came from now shows the empty sprite.
+				if(it_1.childCount == 0) { Show_WeaponBtn_Sprite(GameObject.Find("WSwitch1"), "Empty"); }
+				if(it_2.childCount == 0) { Show_WeaponBtn_Sprite(GameObject.Find("WSwitch2"), "Empty"); }
+				if(it_3.childCount == 0) { Show_WeaponBtn_Sprite(GameObject.Find("WSwitch3"), "Empty"); }
+				if(it_4.childCount == 0) { Show_WeaponBtn_Sprite(GameObject.Find("WSwitch4"), "Empty"); }
 			}
 
 			//Weapon Vars:
@@ -428,7 +433,8 @@ public class Anim_Scr : MonoBehaviour {
 	/// </summary>
 	public void MoveLegs(Transform hipTrans)
 	{
-		Vector3 hipOriginPos = hipTrans.localPosition;
+		// The legs' local positions are in the hip's own space, where the hip sits at the origin.
+		Vector3 hipOriginPos = Vector3.zero;
 		Transform LegOne = hipTrans.GetChild (0).transform;
 		Transform LegTwo = hipTrans.GetChild (1).transform;
 		Vector3 oneLegPos = LegOne.localPosition;

@@ -6,7 +6,7 @@ using UnityEngine;
 public class AutoSpear_Scr : MonoBehaviour
 {
     /// <summary>
-    /// Like the auto-gun setup but with a 10 unit reach and no guard against a negative Z size.
+    /// Like the auto-gun setup but with a 10 unit reach.
     /// </summary>
     public void SetUp_Target(){
         float maxDist=10;
@@ -36,7 +36,9 @@ public class AutoSpear_Scr : MonoBehaviour
         }
         BoxCollider bc = this.gameObject.AddComponent<BoxCollider>();
         bc.isTrigger=true;
-        bc.size=target.transform.localScale;
+        // A negative or zero length would give an invalid box, so it falls back to 0.01.
+        if(target.transform.localScale.z>0){bc.size=target.transform.localScale;}
+        else{bc.size=new Vector3(target.transform.localScale.x,target.transform.localScale.y,0.01f);}
         bc.center=target.transform.localPosition;
     }
 

@@ -173,8 +173,10 @@ public class Bolt_scr : MonoBehaviour {
 				Destroy(gameObject);
 			}else if(other.name == "BigboyAmmo"){
 				Destroy(other.gameObject);
+				GetComponent<Rigidbody>().velocity = Vector3.zero;
 				GameObject.Find("LevelManager").GetComponent<AmmoManager_Scr>().Ammo_Add("BigboyWeap",true);
 				GameObject.Find("LevelManager").GetComponent<Effects_Scr>().Create_Effect("S1",transform.position);
+				Destroy(gameObject);
 			}else{
 				Destroy(gameObject);
 			}

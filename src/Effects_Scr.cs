@@ -136,7 +136,7 @@ public class Effects_Scr : MonoBehaviour
                     _yRot = 360.0f;
                     break;
             }
-            newFloorDmg1.transform.Rotate(_rot.x, (_rot.y + _yRot), _rot.z);
+            newFloorDmg1.transform.Rotate(0, _yRot, 0);
 
             Destroy(newFloorDmg1, 1000.0f * Time.deltaTime / Time.timeScale);
         }
@@ -195,7 +195,7 @@ public class Effects_Scr : MonoBehaviour
                     _yRot = 360.0f;
                     break;
             }
-            newBlood1.transform.Rotate(_rot.x, (_rot.y + _yRot), _rot.z);
+            newBlood1.transform.Rotate(0, _yRot, 0);
 
             Destroy(newBlood1, 1000.0f * Time.deltaTime / Time.timeScale);
         }
@@ -228,7 +228,7 @@ public class Effects_Scr : MonoBehaviour
                     _yRot = 360.0f;
                     break;
             }
-            newGreenBlood1.transform.Rotate(_rot.x, (_rot.y + _yRot), _rot.z);
+            newGreenBlood1.transform.Rotate(0, _yRot, 0);
 
             Destroy(newGreenBlood1, 1000.0f * Time.deltaTime / Time.timeScale);
         }
@@ -266,7 +266,7 @@ public class Effects_Scr : MonoBehaviour
             // Rotate adds to the current rotation and the reset only restores position, so each
             // use turns this object further by a random yaw.
             float _randomRot = Random.Range(0.00f, 360.00f);
-            dustBlast1.transform.Rotate(_rot.x, _randomRot, _rot.z);
+            dustBlast1.transform.Rotate(0, _randomRot, 0);
             dustBlast1.transform.position = _pos;
 
             Invoke("Reset_DBlast1", 20.0f * Time.deltaTime / Time.timeScale);
@@ -276,7 +276,7 @@ public class Effects_Scr : MonoBehaviour
             CancelInvoke("Reset_DBlast2");
             Quaternion _rot = dustBlast2.transform.rotation;
             float _randomRot = Random.Range(0.00f, 360.00f);
-            dustBlast2.transform.Rotate(_rot.x, _randomRot, _rot.z);
+            dustBlast2.transform.Rotate(0, _randomRot, 0);
             dustBlast2.transform.position = _pos;
 
             Invoke("Reset_DBlast2", 20.0f * Time.deltaTime / Time.timeScale);

@@ -197,7 +197,8 @@ public class EnemyManager_Scr : MonoBehaviour
 
     void ZDeadShade()
     {
-        // Cancels the visual first so that back-to-back kills restart the flash.
+        // Cancels the visual and its pending hide first so that back-to-back kills restart the flash.
+        CancelInvoke("ZShade_Disable");
         ZShade_Disable();
         zDeadShade.GetComponent<Image>().enabled = true;
         // The delay is about 20 frames scaled back to real time. At 60 fps and timeScale 1 that is
@@ -326,7 +327,8 @@ public class EnemyManager_Scr : MonoBehaviour
 
     public void MoveLegs(Transform hipTrans)
     {
-        Vector3 hipPos = hipTrans.localPosition;
+        // The legs' local positions are in the hip's own space, where the hip sits at the origin.
+        Vector3 hipPos = Vector3.zero;
 
         // Expects two leg children under Hip. The first leg's name holds the swing direction,
         // "Leg1" for forward and "Leg2" for back.
@@ -393,7 +395,8 @@ public class EnemyManager_Scr : MonoBehaviour
             // RespawnZomb may destroy _z, so the position is copied beforehand for the loot drop.
             RespawnZomb(_z.gameObject);
             //Effects- - - - -
-            StartCoroutine(Create_Loot(_zPos));
+            // The last death wins the round and clears the loot, so it drops none.
+            if (zAmnt > 0) { StartCoroutine(Create_Loot(_zPos)); }
         }
     }
 
@@ -411,9 +414,10 @@ public class EnemyManager_Scr : MonoBehaviour
         {
             switch (_z.name)
             {
-                // Only objects named "Zomb" get their health reset, to 6. Other types keep the
-                // health they died with.
+                // Objects named "Zomb" get their health reset to 6; other types get the health of
+                // their template.
                 case "Zomb": _z.transform.Find("ZHealth").GetChild(0).transform.name = "6"; break;
+                default: _z.transform.Find("ZHealth").GetChild(0).transform.name = zTypes.Find(t => t.name == _z.name).transform.Find("ZHealth").GetChild(0).name; break;
             }
             //Move to spawn- - - - -
             int randSpawnPos = Random.Range(0, spawn.Length);

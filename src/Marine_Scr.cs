@@ -42,7 +42,7 @@ public class Marine_Scr : MonoBehaviour {
 			grenade.transform.position += grenade.transform.up * 2;
 			grenade.transform.LookAt(targ);
 			float gAng = Random.Range(70f, 80f); 
-			Quaternion gQuad = Quaternion.Euler(grenade.transform.rotation.x - gAng, grenade.transform.rotation.y, grenade.transform.rotation.z);
+			Quaternion gQuad = Quaternion.Euler(grenade.transform.eulerAngles.x - gAng, grenade.transform.eulerAngles.y, grenade.transform.eulerAngles.z);
 			grenade.transform.rotation = gQuad;
 			grenade.name = "Grenade";
 			grenade.GetComponent<Rigidbody>().useGravity = true;

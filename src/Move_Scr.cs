@@ -18,9 +18,9 @@ public class Move_Scr : MonoBehaviour {
 	
 	void Update () {
 		if(joy_Move == "Down"){
-			// While the move state is "Down", the handle follows the second touch, so at least two
-			// touches must exist.
-			GameObject.Find ("MoveHandle").transform.position = Input.GetTouch(1).position;
+			// While the move state is "Down", the handle follows the touch that pressed it: the last
+			// of the touches counted at the press.
+			GameObject.Find ("MoveHandle").transform.position = Input.GetTouch(moveMouse - 1).position;
 		}
 	}
 	

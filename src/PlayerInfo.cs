@@ -45,9 +45,9 @@ public class PlayerInfo : MonoBehaviour {
 		StartCoroutine(Reset_PlayerInfo());
 	}
 	IEnumerator Reset_PlayerInfo() {
-		// About 3.3 s at 60 fps. This is scaled time, so a message stays up while the game is
-		// paused.
-		yield return new WaitForSeconds (200*Time.deltaTime);
+		// 200 frames at 60 fps, about 3.3 s whatever the frame rate. This is scaled time, so a
+		// message stays up while the game is paused.
+		yield return new WaitForSeconds (200/60f);
 		Deactivate_PlayerInfo();
 	}
 

@@ -221,6 +221,10 @@ public class PlayerJoystick_Script : MonoBehaviour {
 	/// </summary>
 	public void Deactivate_Joysticks()
 	{
+		//reset joysticks, while the handles still show where they were pushed
+		ResetMoving();
+		ResetRotating();
+
 		//Moving-Joystick
 		moveFrame.SetActive(false);
 		moveHandle.SetActive(false);
@@ -234,10 +238,6 @@ public class PlayerJoystick_Script : MonoBehaviour {
 
 		rotFrame.transform.position = HidePos;
 		rotHandle.transform.position = HidePos;
-
-		//reset joysticks
-		ResetMoving();
-		ResetRotating();
 
 		PlayerInv_Scr playerInv_Scr = GameObject.Find("LevelManager").GetComponent<PlayerInv_Scr>();
 

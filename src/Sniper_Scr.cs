@@ -19,9 +19,10 @@ public class Sniper_Scr : MonoBehaviour
     {
         if(_state=="StartRay"){
             // Only starts the repeating draw when the halo is off, so repeated StartRay does
-            // nothing.
+            // nothing. A miss also turns the halo off, so a draw still running is stopped first.
             if(snHalo.GetComponent<Behaviour>().enabled==false){
                 snHalo.GetComponent<Behaviour>().enabled=true;
+                CancelInvoke("ShowRay");
                 InvokeRepeating("ShowRay",0.0f, (10 * Time.deltaTime) / Time.timeScale);
             }
         }
@@ -46,13 +47,13 @@ public class Sniper_Scr : MonoBehaviour
                 Vector3 pos=new Vector3(0,0,dist);
                 lrend.SetPosition(0, pos);
                 snHalo.transform.position = hit.point;
+                snHalo.GetComponent<Behaviour>().enabled=true;
             }
         }
         else if(!Physics.Raycast (ray, out hit, maxDist)){
             Vector3 pos=new Vector3(0,0,maxDist);
             lrend.SetPosition(0, pos);
-            // With no hit the halo is hidden rather than moved, and it stays disabled until a new
-            // StartRay.
+            // With no hit the halo is hidden rather than moved, until the next tagged hit.
             snHalo.GetComponent<Behaviour>().enabled=false;
         }
     }

@@ -51,7 +51,7 @@ public class SpearFly_Scr : MonoBehaviour
                 case 3: degreePayload = 360f; break;
             }
 
-            blood2.transform.Rotate(rot.x, rot.y + degreePayload, rot.z);
+            blood2.transform.Rotate(0, degreePayload, 0);
 
             // Floor blood lasts twenty times longer than the splash, e.g. 20 seconds against 1 at
             // 0.02 seconds per frame.

@@ -183,6 +183,11 @@ public class Turret_Scr : MonoBehaviour
                         
                     }
                 }
+                // Something else stands in the line of fire: back to sweeping.
+                else
+                {
+                    StartCheck();
+                }
             }
             else if(!Physics.Raycast(r, out hit, dist))
             {

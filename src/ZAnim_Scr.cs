@@ -3,8 +3,8 @@ using UnityEngine;
 public class ZAnim_Scr : MonoBehaviour {
 
 	/// <summary>
-	/// Per-slot stage: 0 idle, 1 requested, 2 showing ZA, 3 showing ZB, 4 showing ZC. Only state 0
-	/// counts as free in ZAnim.
+	/// Per-slot stage: 0 idle (ZC left showing after a finished run), 1 requested, 2 showing ZA, 3
+	/// showing ZB. Only state 0 counts as free in ZAnim.
 	/// </summary>
 	private int[] ZAnim_State;
 	private GameObject[] ZA;
@@ -151,7 +151,7 @@ public class ZAnim_Scr : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Advances slot 0 one stage per call and reschedules itself until state 4. Each stage shows
+	/// Advances slot 0 one stage per call and reschedules itself until the slot is idle again. Each stage shows
 	/// one sprite at the saved spot and parks the previous one. ZA1_Action to ZA8_Action repeat
 	/// this for their own slot.
 	/// </summary>
@@ -170,8 +170,8 @@ public class ZAnim_Scr : MonoBehaviour {
 			ZA [num].transform.position = hidePos;
 			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
 		} else if (ZAnim_State [num] == 3) {
-			// Last stage: no further Invoke, so ZC stays at the spot and the state stays 4.
-			ZAnim_State [num] = 4;
+			// Last stage: no further Invoke, so ZC stays at the spot and the slot is free again.
+			ZAnim_State [num] = 0;
 			ZC [num].transform.position = ZA0_pos;
 			ZB [num].transform.position = hidePos;
 		}
@@ -191,7 +191,7 @@ public class ZAnim_Scr : MonoBehaviour {
 			ZA [num].transform.position = hidePos;
 			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
 		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 4;
+			ZAnim_State [num] = 0;
 			ZC [num].transform.position = ZA1_pos;
 			ZB [num].transform.position = hidePos;
 		}
@@ -210,7 +210,7 @@ public class ZAnim_Scr : MonoBehaviour {
 			ZA [num].transform.position = hidePos;
 			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
 		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 4;
+			ZAnim_State [num] = 0;
 			ZC [num].transform.position = ZA2_pos;
 			ZB [num].transform.position = hidePos;
 		}
@@ -229,7 +229,7 @@ public class ZAnim_Scr : MonoBehaviour {
 			ZA [num].transform.position = hidePos;
 			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
 		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 4;
+			ZAnim_State [num] = 0;
 			ZC [num].transform.position = ZA3_pos;
 			ZB [num].transform.position = hidePos;
 		}
@@ -248,7 +248,7 @@ public class ZAnim_Scr : MonoBehaviour {
 			ZA [num].transform.position = hidePos;
 			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
 		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 4;
+			ZAnim_State [num] = 0;
 			ZC [num].transform.position = ZA4_pos;
 			ZB [num].transform.position = hidePos;
 		}
@@ -267,7 +267,7 @@ public class ZAnim_Scr : MonoBehaviour {
 			ZA [num].transform.position = hidePos;
 			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
 		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 4;
+			ZAnim_State [num] = 0;
 			ZC [num].transform.position = ZA5_pos;
 			ZB [num].transform.position = hidePos;
 		}
@@ -286,7 +286,7 @@ public class ZAnim_Scr : MonoBehaviour {
 			ZA [num].transform.position = hidePos;
 			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
 		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 4;
+			ZAnim_State [num] = 0;
 			ZC [num].transform.position = ZA6_pos;
 			ZB [num].transform.position = hidePos;
 		}
@@ -304,7 +304,7 @@ public class ZAnim_Scr : MonoBehaviour {
 			ZA [num].transform.position = hidePos;
 			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
 		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 4;
+			ZAnim_State [num] = 0;
 			ZC [num].transform.position = ZA7_pos;
 			ZB [num].transform.position = hidePos;
 		}
@@ -322,7 +322,7 @@ public class ZAnim_Scr : MonoBehaviour {
 			ZA [num].transform.position = hidePos;
 			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
 		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 4;
+			ZAnim_State [num] = 0;
 			ZC [num].transform.position = ZA8_pos;
 			ZB [num].transform.position = hidePos;
 		}

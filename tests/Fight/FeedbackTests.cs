@@ -91,6 +91,12 @@ public class FeedbackTests : FightScene
         Assert.Equal("READY", msg.text);
         Frames(201);
         Assert.False(msg.gameObject.activeSelf);
+        Time.timeScale = 0; // a message shown while paused stays up
+        Frames(1);
+        player.Ready_Message("PAUSED");
+        Frames(5);
+        Assert.Equal("PAUSED", msg.text);
+        Time.timeScale = 1;
         player.Hide_PlayerStatus_Btn("hide");
         Assert.Equal(new Vector3(-9, -9, 0), status.transform.position);
         player.Hide_PlayerStatus_Btn("show");

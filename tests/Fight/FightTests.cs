@@ -114,7 +114,10 @@ public class FightTests : FightScene
     public void Killed_zombies_respawn_while_enough_remain_then_go_and_the_last_wins()
     {
         Fight(3);
-        Zombs()[0].name = "Runner";
+        // Another type respawns with its template's health.
+        var type = Enemies().zTypes[0];
+        type.name = Zombs()[0].name = "Runner";
+        type.transform.Find("ZHealth").GetChild(0).name = "3";
         var kept = new List<string>();
         while (Zombs().Length > 0)
         {
@@ -123,7 +126,7 @@ public class FightTests : FightScene
             Frames(1);
             kept.Add(z != null ? Contact.Health(z) : "gone");
         }
-        Assert.Equal(new[] { "0", "6", "gone", "gone", "gone", "gone" }, kept);
+        Assert.Equal(new[] { "3", "6", "gone", "gone", "gone", "gone" }, kept);
         Assert.Equal("0", TextOf("ZRemain_Txt"));
         Assert.Equal("CLEARED!!!", TextOf("LevelCleared_Txt"));
         Assert.Equal(0f, Time.timeScale);

@@ -122,6 +122,9 @@ public class PlayerTests : FightScene
         Assert.Equal("---", TextOf("SAmmo4"));
         man.Grenade_Add();
         Assert.Equal("4", TextOf("Grenade_Txt"));
+        // Called before its own Start has run, as from another script's Start.
+        GameObject.Find("LevelManager").AddComponent<AmmoManager_Scr>().Grenade_Add();
+        Assert.Equal("5", TextOf("Grenade_Txt"));
         var gArrow = GameObject.Find("GrenadeBtn").transform.Find("_gotArrow").gameObject;
         Frames(51);
         Assert.True(gArrow == null);

@@ -21,6 +21,12 @@ public class WeaponTests : FightScene
         Frames(1);
         Assert.Equal(GameObject.Find("MoveFrame").transform.position, GameObject.Find("MoveHandle").transform.position);
         Assert.Equal(Vector3.zero, player.GetComponent<Rigidbody>().velocity);
+        Touch("MoveFrame", 40, 0, TouchPhase.Began);
+        Frames(2);
+        Joy().Deactivate_Joysticks(); // stopped while pushed, as a pause stops it
+        Assert.Equal(Vector3.zero, player.GetComponent<Rigidbody>().velocity);
+        Input.touches = new Touch[0];
+        Joy().Activate_Joysticks();
 
         foreach (var (weap, bolt, onHold) in new[] { ("SniperWeap", "SNBolt", false), ("HGWeap", "HGBolt", true),
             ("AssaultWeap", "ABolt", true), ("BigboyWeap", "BBBolt", false), ("RocketWeap", "RKTBolt", false) })
@@ -98,6 +104,14 @@ public class WeaponTests : FightScene
         Press("WSwitch3", Lm<PlayerInv_Scr>().WeaponSwitch);
         Assert.Equal("bb", GameObject.Find("WSwitch3").GetComponent<Image>().sprite.name);
         Assert.False(targ.enabled);
+
+        // With an empty hand the slot's weapon is taken up and its button shows the empty sprite.
+        anim.texture_weapEmpty = new Sprite("empty");
+        GameObject.Find("ItemPos_2").transform.GetChild(0).parent = null;
+        anim.ChangeArms("Idle", string.Empty);
+        Press("WSwitch2", Lm<PlayerInv_Scr>().WeaponSwitch);
+        Assert.Equal("RocketWeap", GameObject.Find("ItemPos_2").transform.GetChild(0).name);
+        Assert.Equal("empty", GameObject.Find("WSwitch2").GetComponent<Image>().sprite.name);
     }
 
     [Fact]
@@ -122,6 +136,10 @@ public class WeaponTests : FightScene
         Frames(11);
         Assert.Equal(40f, Line("SniperWeap"));
         Assert.False(Halo("SniperWeap").GetComponent<Behaviour>().enabled);
+        GameObject.Find("Wall").transform.position = new Vector3(0, 0, 8.5f);
+        Frames(11);
+        Assert.True(Halo("SniperWeap").GetComponent<Behaviour>().enabled);
+        Assert.Equal(new Vector3(0, 0, 8), Halo("SniperWeap").position);
         hg.Ray_State("StopRay"); rk.Ray_State("StopRay");
         Assert.Equal(new[] { 0f, 0f }, new[] { Line("HGWeap"), Line("RocketWeap") });
         Assert.False(Halo("HGWeap").GetComponent<Behaviour>().enabled || Halo("RocketWeap").GetComponent<Behaviour>().enabled);
@@ -145,10 +163,9 @@ public class WeaponTests : FightScene
         Assert.Equal("UsedBolt", plain.tag);
         Assert.Equal(Vector3.zero, plain.GetComponent<Rigidbody>().velocity);
         var z = Zombs();
-        foreach (var g in z) g.name = "Walker"; // keeps its health when it respawns
         foreach (var (name, i) in new[] { ("ABolt", 0), ("SNBolt", 1), ("HGBolt", 2), ("RKTBolt", 3) })
             Bolt(name).SendMessage("OnTriggerEnter", z[i].GetComponent<Collider>());
-        Assert.Equal(new[] { "4", "0", "0", "6" }, z.Select(Contact.Health));
+        Assert.Equal(new[] { "4", "6", "6", "6" }, z.Select(Contact.Health)); // two killed and respawned
         Assert.Equal("4", TextOf("ZRemain_Txt"));
         var sniperBolt = GameObject.Find("SNBolt");
         var gas = Obj("GasTank", null, typeof(BoxCollider));
@@ -160,10 +177,15 @@ public class WeaponTests : FightScene
         var ammoBolt = Bolt("SNBolt");
         ammoBolt.SendMessage("OnTriggerEnter", ammo.GetComponent<Collider>());
         Assert.Equal(40, Joy().ammo_Sniper);
+        var bbAmmo = UnityEngine.Object.Instantiate(GameObject.Find("WeapAmmo"));
+        bbAmmo.name = "BigboyAmmo";
+        var bbBolt = Bolt("ABolt");
+        bbBolt.SendMessage("OnTriggerEnter", bbAmmo.GetComponent<Collider>());
+        Assert.Equal(Vector3.zero, bbBolt.GetComponent<Rigidbody>().velocity);
         Assert.True(GameObject.Find("AmmoLight").GetComponent<SpriteRenderer>().enabled);
         Frames(1);
         Assert.True(hg == null && rk == null && plain != null && sniperBolt != null);
-        Assert.True(gas == null && gasBolt == null && ammo == null && ammoBolt == null);
+        Assert.True(gas == null && gasBolt == null && ammo == null && ammoBolt == null && bbAmmo == null && bbBolt == null);
         Assert.NotNull(GameObject.Find("BlastRadiusA(Clone)"));
     }
 }

@@ -298,6 +298,23 @@ public class TrapTests : Scene
     }
 
     [Fact]
+    public void Turret_goes_back_to_sweeping_when_something_blocks_its_line_of_fire()
+    {
+        var turret = Place("Turret");
+        var z = Fight(1000);
+        z.transform.position = new Vector3(-3, 0, 5);
+        z.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+        FramesUntil(() => Health(z) == "999");
+        var head = turret.transform.Find("Head").position;
+        var wall = Obj("Wall", null, typeof(BoxCollider));
+        wall.tag = "Solid";
+        wall.transform.position = new Vector3((head.x - 3) / 2, head.y, (head.z + 5) / 2);
+        Frames(1100);
+        Assert.True(turret != null);
+        Assert.Equal("999", Health(z));
+    }
+
+    [Fact]
     public void J44_Blaster_blasts_five_times_from_its_target_zone_then_goes()
     {
         var blaster = Place("Blaster");

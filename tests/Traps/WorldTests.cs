@@ -128,6 +128,12 @@ public class WorldTests : Scene
         Input.touches = new[] { new Touch(), new Touch { position = new Vector2(500, 500) } };
         Frames(1);
         Assert.Equal(new Vector3(120, 80, 0), handle.position);
+
+        // Pressed with one finger, the handle follows that finger.
+        Input.touches = new[] { new Touch { position = new Vector2(60, 70) } };
+        rec.Move_Touched("Down");
+        Frames(1);
+        Assert.Equal(new Vector3(60, 70, 0), handle.position);
     }
 
     [Fact]
