@@ -123,6 +123,8 @@ public class EnemyManager_Scr : MonoBehaviour
             //Script- - - - -
             PlayerJoystick_Script joy_Scr = GameObject.Find("Player").GetComponent<PlayerJoystick_Script>();
             PlayerInv_Scr invClear_Scr = GameObject.Find("LevelManager").GetComponent<PlayerInv_Scr>();
+            // Back to place mode, so walking over traps in the fight does not take them back.
+            invClear_Scr.placeRemove_State = "Place";
             AmmoManager_Scr man = GameObject.Find("LevelManager").GetComponent<AmmoManager_Scr>();
             //Give Ammo------										
             invClear_Scr.plyGrenade = invClear_Scr.grenadeMax;

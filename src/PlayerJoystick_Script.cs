@@ -50,6 +50,8 @@ public class PlayerJoystick_Script : MonoBehaviour {
 	private AudioEffects_Scr audioEffects_Scr;
 
 	private bool firing;
+	// The weapon in hand when the pending shot was readied.
+	private string firedWeap;
     public float bullWait, bullSpd;
 
 	public int ammo_Rocket_Max, ammo_Sniper_Max, ammo_Assault_Max, ammo_Bigboy_Max;
@@ -376,6 +378,7 @@ public class PlayerJoystick_Script : MonoBehaviour {
 	private void ReadyFire() {
         if(firing == false) {
             firing = true;
+            firedWeap = anim_Scr.nowWeap;
 
 			if(anim_Scr.nowWeap == "RocketWeap") {
                 FireGun();
@@ -395,6 +398,8 @@ public class PlayerJoystick_Script : MonoBehaviour {
 	}
 	
 	private void FireGun() {
+        // A shot readied for a weapon that has since been switched away is dropped.
+        if(anim_Scr.nowWeap != firedWeap) { firing = false; return; }
         // The weapon's own "Bolt" child is the template. Each shot is a clone of it, positioned at
         // the template.
         Transform trans = GameObject.Find(anim_Scr.nowWeap).transform;

@@ -156,6 +156,8 @@ public class Turret_Scr : MonoBehaviour
             {
                 if (hit.collider.tag == "Zomb")
                 {
+                    // The zombie in the line of fire is the one shot, even if another was aimed at.
+                    target = hit.collider.gameObject;
                     float newDist = Vector3.Distance(head.position, hit.point);
                     Vector3 lzero = new Vector3(0, 0, newDist);
                     lrend.SetPosition(0, lzero);

@@ -16,8 +16,10 @@ public class FightTests : FightScene
         var inv = Lm<PlayerInv_Scr>();
         var joy = Joy();
         inv.plyGrenade = 0; joy.ammo_Sniper = 1; joy.ammo_Rocket = 0;
+        inv.PlaceRemove(); // left in remove mode, walking over traps must not take them back
         Enemies().StartFightPressed();
         Frames(1);
+        Assert.Equal("Place", inv.placeRemove_State);
         foreach (var n in new[] { "StartFight_Btn", "ItemsScroll", "ItemsButtons", "UnlockedFrame" }) Assert.Null(GameObject.Find(n));
         Assert.True(PlayerPrefs.HasKey("plp"));
         Assert.Equal(3, inv.plyGrenade);

@@ -115,6 +115,20 @@ public class WeaponTests : FightScene
     }
 
     [Fact]
+    public void A_handgun_shot_still_pending_is_not_fired_from_the_weapon_switched_to()
+    {
+        Fight(1);
+        Take("HGWeap");
+        Aim(10);
+        Joy().ammo_Rocket = 0;
+        Take("RocketWeap");
+        Input.touches = new Touch[0];
+        Frames(30);
+        Assert.Equal(0, Joy().ammo_Rocket);
+        Assert.Null(GameObject.Find("RKTBolt"));
+    }
+
+    [Fact]
     public void J27_Aim_rays_reach_their_first_tagged_hit_within_7_40_and_10_then_collapse()
     {
         Level.Start(1, extra: m => Put(m, "Wall#Solid:BoxCollider", new Vector3(0, 0, 8.5f)));

@@ -298,7 +298,7 @@ public class TrapTests : Scene
     }
 
     [Fact]
-    public void Turret_goes_back_to_sweeping_when_something_blocks_its_line_of_fire()
+    public void Turret_shoots_what_stands_in_its_line_of_fire_and_sweeps_again_behind_a_wall()
     {
         var turret = Place("Turret");
         var z = Fight(1000);
@@ -306,12 +306,20 @@ public class TrapTests : Scene
         z.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
         FramesUntil(() => Health(z) == "999");
         var head = turret.transform.Find("Head").position;
+        var between = new Vector3((head.x - 3) / 2, head.y, (head.z + 5) / 2);
+        var other = Zomb(1, 1000);
+        other.transform.position = between;
+        Frames(25);
+        Assert.Equal(("999", "999"), (Health(z), Health(other)));
+
+        other.transform.position = new Vector3(50, 0, -50);
+        FramesUntil(() => Health(z) == "998");
         var wall = Obj("Wall", null, typeof(BoxCollider));
         wall.tag = "Solid";
-        wall.transform.position = new Vector3((head.x - 3) / 2, head.y, (head.z + 5) / 2);
+        wall.transform.position = between;
         Frames(1100);
         Assert.True(turret != null);
-        Assert.Equal("999", Health(z));
+        Assert.Equal("998", Health(z));
     }
 
     [Fact]
