@@ -116,7 +116,6 @@ public class Effects_Scr : MonoBehaviour
             GameObject newFloorDmg1 = (GameObject)Instantiate(GameObject.Find("FloorDamage"));
             // Placed at floor height, whatever the hit height, so the decal lies on the floor.
             newFloorDmg1.transform.position = new Vector3(_pos.x, GameObject.Find("Floor").transform.position.y,_pos.z);
-            Quaternion _rot = newFloorDmg1.transform.rotation;
             // One of four quarter-turn yaw offsets, so repeated decals don't all line up. 360
             // faces the same way as 0.
             int _randomRot = Random.Range(0, 4);
@@ -177,7 +176,6 @@ public class Effects_Scr : MonoBehaviour
         {
             GameObject newBlood1 = (GameObject)Instantiate(GameObject.Find("RedBlood"));
             newBlood1.transform.position = new Vector3(_pos.x, GameObject.Find("Floor").transform.position.y, _pos.z);
-            Quaternion _rot = newBlood1.transform.rotation;
             int _randomRot = Random.Range(0, 4);
             float _yRot = 0.0f;
             switch (_randomRot)
@@ -210,7 +208,6 @@ public class Effects_Scr : MonoBehaviour
         {
             GameObject newGreenBlood1 = (GameObject)Instantiate(GameObject.Find("FloorBlood"));
             newGreenBlood1.transform.position = new Vector3(_pos.x, GameObject.Find("Floor").transform.position.y, _pos.z);
-            Quaternion _rot = newGreenBlood1.transform.rotation;
             int _randomRot = Random.Range(0, 4);
             float _yRot = 0.0f;
             switch (_randomRot)
@@ -262,7 +259,6 @@ public class Effects_Scr : MonoBehaviour
         else if(eff == "DBlast_1")
         {
             CancelInvoke("Reset_DBlast1");
-            Quaternion _rot = dustBlast1.transform.rotation;
             // Rotate adds to the current rotation and the reset only restores position, so each
             // use turns this object further by a random yaw.
             float _randomRot = Random.Range(0.00f, 360.00f);
@@ -274,7 +270,6 @@ public class Effects_Scr : MonoBehaviour
         else if(eff == "DBlast_2")
         {
             CancelInvoke("Reset_DBlast2");
-            Quaternion _rot = dustBlast2.transform.rotation;
             float _randomRot = Random.Range(0.00f, 360.00f);
             dustBlast2.transform.Rotate(0, _randomRot, 0);
             dustBlast2.transform.position = _pos;

@@ -37,7 +37,6 @@ public class SpearFly_Scr : MonoBehaviour
             blood2.transform.position = new Vector3(transform.position.x, GameObject.Find("Floor").transform.position.y,
             transform.position.z);
             //Rotate the blood spawns a little for realism
-            Quaternion rot = blood2.transform.rotation;
             int randNum = Random.Range(0, 4);
             float degreePayload = 0;
 

@@ -1,5 +1,5 @@
 /// <summary>
-/// Saved game data in SystemsPart.prt. SaveLoad_Scr writes it and MainMenu_Scr reads the day.
+/// Saved game data in SystemsPart.prt, read and written by SaveLoad_Scr.
 /// </summary>
 [System.Serializable]
 public class Tutorial_Manager {

@@ -278,8 +278,8 @@ public class TrapTests : Scene
         Assert.Equal(5, Plays(11));
     }
 
-    [Fact]
-    public void J43_Turret_sweeps_locks_on_a_zombie_and_shoots_its_50_rounds()
+    /// <summary>A turret whose sweep has found a fight's zombie (health 1000) and shot it once.</summary>
+    static (GameObject turret, GameObject z) LockedTurret()
     {
         var turret = Place("Turret");
         var z = Fight(1000);
@@ -287,6 +287,13 @@ public class TrapTests : Scene
         z.transform.position = new Vector3(-3, 0, 5);
         z.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
         FramesUntil(() => Health(z) == "999");
+        return (turret, z);
+    }
+
+    [Fact]
+    public void J43_Turret_sweeps_locks_on_a_zombie_and_shoots_its_50_rounds()
+    {
+        var (turret, z) = LockedTurret();
         var head = turret.transform.Find("Head");
         Assert.Equal(z.transform.position - head.position, head.forward * (z.transform.position - head.position).magnitude);
         var hit = head.Find("SnHalo").position;
@@ -300,11 +307,7 @@ public class TrapTests : Scene
     [Fact]
     public void Turret_shoots_what_stands_in_its_line_of_fire_and_sweeps_again_behind_a_wall()
     {
-        var turret = Place("Turret");
-        var z = Fight(1000);
-        z.transform.position = new Vector3(-3, 0, 5);
-        z.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
-        FramesUntil(() => Health(z) == "999");
+        var (turret, z) = LockedTurret();
         var head = turret.transform.Find("Head").position;
         var between = new Vector3((head.x - 3) / 2, head.y, (head.z + 5) / 2);
         var other = Zomb(1, 1000);
