@@ -1,3 +1,6 @@
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -18,8 +21,24 @@ public class MainMenu_Scr : MonoBehaviour {
 		m_info_Txt.enabled = false;
 		
 		
-		// SaveLoad_Scr has read SystemsPart.prt in its Awake: the saved day, or 1 without a save.
-		GameObject.Find("DayAmnt_Txt").GetComponent<Text>().text = GetComponent<SaveLoad_Scr>().day.ToString();
+		if(File.Exists(Application.persistentDataPath + "/SystemsPart.prt")) {
+			
+			BinaryFormatter bFormat = new BinaryFormatter();
+			// Only the saved-game class may be built from the file; a corrupt or foreign file reads as no save.
+			bFormat.Binder = new Tutorial_Manager.Binder();
+
+			FileStream fStream = File.Open(Application.persistentDataPath + "/SystemsPart.prt", FileMode.Open);
+
+			Tutorial_Manager data = null;
+			try { data = bFormat.Deserialize(fStream) as Tutorial_Manager; } catch (SerializationException) { } finally { fStream.Close(); }
+
+			GameObject.Find("DayAmnt_Txt").GetComponent<Text>().text = data != null ? data.day.ToString() : "1";			
+		
+		}else {
+		
+			GameObject.Find("DayAmnt_Txt").GetComponent<Text>().text = "1";
+		
+		}
 	}
 	
 	public void MainMenu_StartButton_Pressed() {
