@@ -136,7 +136,7 @@ public class AmmoManager_Scr : MonoBehaviour {
         if (arrowShow) {
             GameObject _gotAmmo = GameObject.Find("WSwitch" + weap_slot.ToString()).transform.Find("GotArrow" + weap_slot.ToString()).gameObject;
 
-            GameObject _goAmmo = (GameObject)Instantiate(_gotAmmo);
+            GameObject _goAmmo = Instantiate(_gotAmmo);
             _goAmmo.name = "gAClone";
             _goAmmo.transform.SetParent(GameObject.Find("WSwitch" + weap_slot.ToString()).transform, false);
             _goAmmo.GetComponent<Image>().enabled = true;
@@ -171,7 +171,7 @@ public class AmmoManager_Scr : MonoBehaviour {
         // New item arrow
         GameObject _gotArrow = GameObject.Find("LevelManager").GetComponent<PlayerInv_Scr>().grenadeBtn.transform.Find("GotArrow").gameObject;
 
-        GameObject gotArrowObj = (GameObject)Instantiate(_gotArrow);
+        GameObject gotArrowObj = Instantiate(_gotArrow);
         gotArrowObj.name = "_gotArrow";
         gotArrowObj.transform.SetParent(tempRef.grenadeBtn.transform, false);
         gotArrowObj.GetComponent<Image>().enabled = true;

@@ -68,7 +68,7 @@ public class Effects_Scr : MonoBehaviour
         if(eff == "Hit1")
         {
             // Clones a scene template, so "EffectHit" must stay active for Find to reach it.
-            GameObject newHit = (GameObject)Instantiate(GameObject.Find("EffectHit"));
+            GameObject newHit = Instantiate(GameObject.Find("EffectHit"));
             newHit.transform.position = _pos;
 
             Destroy(newHit, 20.0f * Time.deltaTime / Time.timeScale);
@@ -76,7 +76,7 @@ public class Effects_Scr : MonoBehaviour
         //HIT EFFECTS
         else if (eff == "Hit2")
         {
-            GameObject newHit2 = (GameObject)Instantiate(GameObject.Find("EffectHit2"));
+            GameObject newHit2 = Instantiate(GameObject.Find("EffectHit2"));
             newHit2.transform.position = _pos;
             newHit2.transform.LookAt(ply.transform);
 
@@ -106,14 +106,14 @@ public class Effects_Scr : MonoBehaviour
         }
         else if (eff == "HLO_1")
         {
-            GameObject newBaseHalo1 = (GameObject)Instantiate(GameObject.Find("ExploHaloA"));
+            GameObject newBaseHalo1 = Instantiate(GameObject.Find("ExploHaloA"));
             newBaseHalo1.transform.position = _pos;
 
             Destroy(newBaseHalo1, 50.0f * Time.deltaTime / Time.timeScale);
         }
         else if (eff == "FD_1")
         {
-            GameObject newFloorDmg1 = (GameObject)Instantiate(GameObject.Find("FloorDamage"));
+            GameObject newFloorDmg1 = Instantiate(GameObject.Find("FloorDamage"));
             // Placed at floor height, whatever the hit height, so the decal lies on the floor.
             newFloorDmg1.transform.position = new Vector3(_pos.x, GameObject.Find("Floor").transform.position.y,_pos.z);
             // One of four quarter-turn yaw offsets, so repeated decals don't all line up. 360
@@ -145,7 +145,7 @@ public class Effects_Scr : MonoBehaviour
         }
         else if (eff == "BR_A")
         {
-            GameObject newBlastRadius1 = (GameObject)Instantiate(GameObject.Find("BlastRadiusA"));
+            GameObject newBlastRadius1 = Instantiate(GameObject.Find("BlastRadiusA"));
             newBlastRadius1.transform.position = _pos;
             // Parented under RigidObj so it moves with that object until destroyed.
             newBlastRadius1.transform.parent = GameObject.Find("RigidObj").transform;
@@ -154,7 +154,7 @@ public class Effects_Scr : MonoBehaviour
         }
         else if (eff == "BR_B")
         {
-            GameObject newBlastRadius2 = (GameObject)Instantiate(GameObject.Find("BlastRadiusB"));
+            GameObject newBlastRadius2 = Instantiate(GameObject.Find("BlastRadiusB"));
             newBlastRadius2.transform.position = _pos;
             newBlastRadius2.transform.parent = GameObject.Find("RigidObj").transform;
 
@@ -174,7 +174,7 @@ public class Effects_Scr : MonoBehaviour
         }
         else if (eff == "F_Blood_1")
         {
-            GameObject newBlood1 = (GameObject)Instantiate(GameObject.Find("RedBlood"));
+            GameObject newBlood1 = Instantiate(GameObject.Find("RedBlood"));
             newBlood1.transform.position = new Vector3(_pos.x, GameObject.Find("Floor").transform.position.y, _pos.z);
             int _randomRot = Random.Range(0, 4);
             float _yRot = 0.0f;
@@ -206,7 +206,7 @@ public class Effects_Scr : MonoBehaviour
         }
         else if (eff == "ZB_Flr_1")
         {
-            GameObject newGreenBlood1 = (GameObject)Instantiate(GameObject.Find("FloorBlood"));
+            GameObject newGreenBlood1 = Instantiate(GameObject.Find("FloorBlood"));
             newGreenBlood1.transform.position = new Vector3(_pos.x, GameObject.Find("Floor").transform.position.y, _pos.z);
             int _randomRot = Random.Range(0, 4);
             float _yRot = 0.0f;
@@ -231,7 +231,7 @@ public class Effects_Scr : MonoBehaviour
         }
         else if (eff == "ZRed_1")
         {
-            GameObject newRedHalo1 = (GameObject)Instantiate(GameObject.Find("RedHaloA"));
+            GameObject newRedHalo1 = Instantiate(GameObject.Find("RedHaloA"));
             newRedHalo1.transform.position = _pos;
 
             Destroy(newRedHalo1, 30.0f * Time.deltaTime / Time.timeScale);

@@ -171,7 +171,7 @@ public class LegendDog_Scr : MonoBehaviour
                 GameObject bprefab = GameObject.Find("BloodPart");
 
                 GameObject objClone = Instantiate(bprefab, transform.position,
-                    Quaternion.LookRotation(-transform.up)) as GameObject;
+                    Quaternion.LookRotation(-transform.up));
 
                 objClone.transform.SetParent(transform, true);
 

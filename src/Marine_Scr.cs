@@ -37,7 +37,7 @@ public class Marine_Scr : MonoBehaviour {
 		//throwing a grenade
 		if(tacChoice > 5 && tacChoice < 10) {
 
-			GameObject grenade = (GameObject)Instantiate(GameObject.Find("Item_Grenade"));
+			GameObject grenade = Instantiate(GameObject.Find("Item_Grenade"));
 			grenade.transform.position = transform.position;
 			grenade.transform.position += grenade.transform.up * 2;
 			grenade.transform.LookAt(targ);
@@ -100,7 +100,7 @@ public class Marine_Scr : MonoBehaviour {
 	void Fire() {
 		
 		GameObject origBolt = transform.Find("Bolt").gameObject;
-		GameObject boltInst = (GameObject)Instantiate(origBolt);
+		GameObject boltInst = Instantiate(origBolt);
 		boltInst.name = "Destroy";
 		boltInst.tag = "Bolt";
 		
@@ -164,29 +164,29 @@ public class Marine_Scr : MonoBehaviour {
 			}
 			
 			//placing the explosion
-			GameObject bRadius = (GameObject)Instantiate(GameObject.Find("BlastRadiusB"));
+			GameObject bRadius = Instantiate(GameObject.Find("BlastRadiusB"));
 			bRadius.transform.position = transform.position;
 			bRadius.transform.parent = GameObject.Find("RigidObj").transform;
 			Destroy(bRadius, 10 * Time.deltaTime / t_scale);
 			
-			GameObject sPart = (GameObject)Instantiate(GameObject.Find("ExploSmoke"));
+			GameObject sPart = Instantiate(GameObject.Find("ExploSmoke"));
 			sPart.transform.localScale = sPart.transform.localScale * 2;
 			sPart.transform.position = transform.position;
 			
 			Destroy(sPart, 60 * Time.deltaTime / t_scale);
 			
-			GameObject dmSmoke = (GameObject)Instantiate(GameObject.Find("DamageSmoke"));
+			GameObject dmSmoke = Instantiate(GameObject.Find("DamageSmoke"));
 			dmSmoke.transform.position = transform.position;
 			Destroy(dmSmoke, 500 * Time.deltaTime / t_scale);
 			
-			GameObject exploHalo = (GameObject)Instantiate(GameObject.Find("ExploHaloA"));
+			GameObject exploHalo = Instantiate(GameObject.Find("ExploHaloA"));
 			exploHalo.transform.position = transform.position;
 			Destroy(exploHalo, 20 * Time.deltaTime / t_scale);
 
 			GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("Explosion");
 			
 			GameObject bloodP = GameObject.Find("BloodPart");
-			GameObject bPart = (GameObject)Instantiate(bloodP, transform.position, Quaternion.LookRotation(-transform.up));
+			GameObject bPart = Instantiate(bloodP, transform.position, Quaternion.LookRotation(-transform.up));
 			bPart.transform.SetParent(transform, true);
 			Destroy(bPart, 100 * Time.deltaTime / t_scale);
 			Destroy(gameObject, 800 * Time.deltaTime / t_scale);
