@@ -200,7 +200,6 @@ public class Anim_Scr : MonoBehaviour {
 				//Switch with Handing weapon:
 				if(nowWeap != string.Empty)
 				{
-					string weapName_1 = it_1.GetChild(0).name;
 					// The held weapon is found by its object name, so the object name and the tag
 					// used when equipping must match.
 					GameObject weapon_1 = GameObject.Find (nowWeap);
@@ -246,7 +245,6 @@ public class Anim_Scr : MonoBehaviour {
 				//Switch with Handing weapon:
 				if(nowWeap != string.Empty)
 				{
-					string weapName_1 = it_2.GetChild(0).name;
 					GameObject weapon_1 = GameObject.Find (nowWeap);
 					weapon_1.transform.parent = null;
 					GameObject weapon_2 = it_2.transform.GetChild (0).gameObject;
@@ -286,7 +284,6 @@ public class Anim_Scr : MonoBehaviour {
 				//Switch with Handing weapon:
 				if(nowWeap != string.Empty)
 				{
-					string weapName_1 = it_3.GetChild(0).name;
 					GameObject weapon_1 = GameObject.Find (nowWeap);
 					weapon_1.transform.parent = null;
 					GameObject weapon_2 = it_3.transform.GetChild (0).gameObject;
@@ -326,7 +323,6 @@ public class Anim_Scr : MonoBehaviour {
 				//Switch with Handing weapon:
 				if(nowWeap != string.Empty)
 				{
-					string weapName_1 = it_4.GetChild(0).name;
 					GameObject weapon_1 = GameObject.Find (nowWeap);
 					weapon_1.transform.parent = null;
 					GameObject weapon_2 = it_4.transform.GetChild (0).gameObject;
@@ -438,7 +434,6 @@ public class Anim_Scr : MonoBehaviour {
 		Transform LegOne = hipTrans.GetChild (0).transform;
 		Transform LegTwo = hipTrans.GetChild (1).transform;
 		Vector3 oneLegPos = LegOne.localPosition;
-		Vector3 twolegPos = LegTwo.localPosition;
 		if(LegOne.name == "Leg1")
 		{
 			//Moving to left position and back to right

@@ -88,7 +88,6 @@ public class AskFrame_Scr : MonoBehaviour {
 	}
 	public void No_Pressed()
 	{
-		string theAsk = GameObject.Find ("Ask_txt").GetComponent<Text> ().text; 
 		GameObject.Find ("Ask_txt").GetComponent<Text> ().text = string.Empty;
 		transform.position = GameObject.Find("Hide_Pos").transform.position;
 		// PauseGame is called again here, to undo the pause started when the dialog opened; a game

@@ -51,8 +51,7 @@ public class AutoSpear_Scr : MonoBehaviour
             NObj.name="usedSpear";
             // The template spear keeps its collider disabled; only the fired copy can hit.
             NObj.GetComponent<BoxCollider>().enabled=true;
-            Transform sTran =NObj.transform;
-            sTran.transform.SetPositionAndRotation(myObj.transform.position,myObj.transform.rotation);
+            NObj.transform.SetPositionAndRotation(myObj.transform.position,myObj.transform.rotation);
             Rigidbody rb = NObj.AddComponent<Rigidbody>();
             rb.useGravity = false;
             // Low mass makes a force of 15 move the spear quickly without gravity.

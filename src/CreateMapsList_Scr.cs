@@ -141,8 +141,7 @@ public class CreateMapsList_Scr : MonoBehaviour {
         // 1 means the batch is spent and a new one is drawn.
         if (PlayerPrefs.GetInt("NextMapSet") == 1) { Create_RandomMaps(); }
 
-        int nextRandomMapSet = PlayerPrefs.GetInt("NextMapSet");
-        int newRandomMapSet = nextRandomMapSet - 1;
+        int newRandomMapSet = PlayerPrefs.GetInt("NextMapSet") - 1;
 
         PlayerPrefs.SetInt("NextMapSet",newRandomMapSet);
 		int nextMap = PlayerPrefs.GetInt("RandMap_" + newRandomMapSet);

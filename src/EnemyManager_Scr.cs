@@ -338,7 +338,6 @@ public class EnemyManager_Scr : MonoBehaviour
         Transform leg2Trans = hipTrans.GetChild(1).transform;
 
         Vector3 leg1Pos = leg1Trans.localPosition;
-        Vector3 leg2Pos = leg2Trans.localPosition;
 
         if (leg1Trans.name == "Leg1")
         {
@@ -408,7 +407,6 @@ public class EnemyManager_Scr : MonoBehaviour
         _z.GetComponent<NavMeshAgent>().enabled = false;
 
         Show_Deduct_ZRemain();
-        Vector3 _zPos = _z.transform.position;
         // While the remaining count is still at least the live count, the enemy is reused. For
         // example, with 6 remaining and 6 live it respawns. After that, kills shrink the live
         // group until none are left.

@@ -78,11 +78,8 @@ public class LegendDog_Scr : MonoBehaviour
 
     public void MoveLegs()
     {
-        Vector3 parTrans = hipTrans.localPosition;
         Transform leg1 = hipTrans.GetChild(0).transform;
         Transform leg2 = hipTrans.GetChild(1).transform;
-        Vector3 leg1Trans = leg1.localPosition;
-        Vector3 leg2Trans = leg2.localPosition;
         float legMid = 0.12f;
 
         // Swapping the names each call swings the two legs in turn, 0.12 units forward and back,

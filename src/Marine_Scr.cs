@@ -118,7 +118,6 @@ public class Marine_Scr : MonoBehaviour {
 		Transform origLeg1 = hipTrans.GetChild(0).transform;
 		Transform origLeg2 = hipTrans.GetChild(1).transform;
 		Vector3 leg1Pos = origLeg1.localPosition;
-		Vector3 leg2Pos = origLeg2.localPosition;
 		float legDist = 0.07f;
 		float speed = 1.5f;
 		
