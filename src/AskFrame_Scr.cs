@@ -64,11 +64,11 @@ public class AskFrame_Scr : MonoBehaviour {
 		{
 			// Restore normal time before loading the menu, or the next scene starts paused.
 			Time.timeScale = 1; //set the normal speed of game
-			GameObject load = Instantiate(Resources.Load("1_CanvasResource/Loading_frame")) as GameObject;
-			load.transform.SetParent(GameObject.Find("Canvas").transform, false);
+			GameObject loadingFrame = Instantiate(Resources.Load("1_CanvasResource/Loading_frame")) as GameObject;
+			loadingFrame.transform.SetParent(GameObject.Find("Canvas").transform, false);
 			//change the order in hierarchy
-			load.transform.SetAsLastSibling ();
-			load.transform.position = GameObject.Find("ScreenCenter_Pos").transform.position;
+			loadingFrame.transform.SetAsLastSibling ();
+			loadingFrame.transform.position = GameObject.Find("ScreenCenter_Pos").transform.position;
 			SceneManager.LoadScene ("MainMenu");
 		}
 		//SAVE ALL LEVEL DEFENCE SETUP:

@@ -89,8 +89,8 @@ public class CamMenu_Scr : MonoBehaviour {
             PauseGame();
 		}
 		
-		GameObject _theOb = Instantiate(Resources.Load ("1_CanvasResource/GuideFrame")) as GameObject;
-		_theOb.name = "GuideFrame";
+		GameObject guideFrame = Instantiate(Resources.Load ("1_CanvasResource/GuideFrame")) as GameObject;
+		guideFrame.name = "GuideFrame";
 	}
 	
 	void Remove_Effects(){

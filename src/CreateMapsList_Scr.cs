@@ -58,17 +58,17 @@ public class CreateMapsList_Scr : MonoBehaviour {
 	public void CreateMap_StartSetUp(){
 		if(PlayerPrefs.HasKey("NextGate")){
 			string nextGate = PlayerPrefs.GetString("NextGate");
-			GameObject movPos = GameObject.Find(nextGate).transform.Find("Start_Pos").gameObject;
+			GameObject startPosObj = GameObject.Find(nextGate).transform.Find("Start_Pos").gameObject;
 			
-			Vector3 movPosition = movPos.transform.position;
-			GameObject plPos = GameObject.Find("Player");
-			Vector3 plTrans = plPos.transform.position;
+			Vector3 startPos = startPosObj.transform.position;
+			GameObject player = GameObject.Find("Player");
+			Vector3 playerPos = player.transform.position;
 
 			// The player keeps their own height and takes only the gate's horizontal position, so
 			// the floor level is unchanged.
-			Vector3 newTrans = new Vector3(movPosition.x, plTrans.y, movPosition.z);
-			plPos.transform.position = newTrans;
-			plPos.transform.rotation = movPos.transform.rotation;
+			Vector3 newPos = new Vector3(startPos.x, playerPos.y, startPos.z);
+			player.transform.position = newPos;
+			player.transform.rotation = startPosObj.transform.rotation;
 		}
 		
 		// Runs only on a new game, when no cell has been recorded; the start cell is "0,0" showing
@@ -124,10 +124,10 @@ public class CreateMapsList_Scr : MonoBehaviour {
 	}
 	
 	public void LoadNextMap(string gateName){
-        GameObject LC = (GameObject)Instantiate(Resources.Load("1_CanvasResource/Loading_frame"));
-        LC.transform.SetParent(GameObject.Find("Canvas").transform, false);
-        LC.transform.SetAsLastSibling();
-        LC.transform.position = GameObject.Find("ScreenCenter_Pos").transform.position;
+        GameObject loadingFrame = (GameObject)Instantiate(Resources.Load("1_CanvasResource/Loading_frame"));
+        loadingFrame.transform.SetParent(GameObject.Find("Canvas").transform, false);
+        loadingFrame.transform.SetAsLastSibling();
+        loadingFrame.transform.position = GameObject.Find("ScreenCenter_Pos").transform.position;
 
 		CameraControl_Script ccScript = GameObject.Find("MainCamera").GetComponent<CameraControl_Script>();
 		PlayerPrefsX.SetVector3("PlayerCamDist",ccScript.distanceToPlayer);

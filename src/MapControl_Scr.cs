@@ -39,9 +39,9 @@ public class MapControl_Scr : MonoBehaviour
 
         if (!PlayerPrefs.HasKey(_H + "," + _V + "ItemsCreated"))  //if set up current map items get new items
         {
-            GameObject[] _its = GameObject.FindGameObjectsWithTag("Item");
+            GameObject[] _items = GameObject.FindGameObjectsWithTag("Item");
 
-            foreach (GameObject _rand in _its)
+            foreach (GameObject _item in _items)
             {
                 //create random item per collectible item
                 int _randItem = Random.Range(1, 22);
@@ -120,10 +120,10 @@ public class MapControl_Scr : MonoBehaviour
                         break;
                 }
                 // The object's name carries the loot type, and the name is what gets saved.
-                _rand.name = _itType;
+                _item.name = _itType;
             }
 
-            manager_Scr.Array_CleanUp(_its);
+            manager_Scr.Array_CleanUp(_items);
             SaveItems();
             // The flag is written only after the items are saved, so a map is never marked as
             // created without its loot.

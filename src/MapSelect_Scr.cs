@@ -537,10 +537,10 @@ public class MapSelect_Scr : MonoBehaviour {
     /// children.
     /// </summary>
     void LoadingScene_Create() {
-        GameObject _gameFrame_Clone = Instantiate(Resources.Load("1_CanvasResource/Loading_frame")) as GameObject;
-        _gameFrame_Clone.transform.SetParent(GameObject.Find("Canvas").transform, false);
-        _gameFrame_Clone.transform.SetAsLastSibling();
-        _gameFrame_Clone.transform.position = GameObject.Find("ScreenCenter_Pos").transform.position;
+        GameObject loadingFrame = Instantiate(Resources.Load("1_CanvasResource/Loading_frame")) as GameObject;
+        loadingFrame.transform.SetParent(GameObject.Find("Canvas").transform, false);
+        loadingFrame.transform.SetAsLastSibling();
+        loadingFrame.transform.position = GameObject.Find("ScreenCenter_Pos").transform.position;
     }
 
 }

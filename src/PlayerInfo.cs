@@ -30,8 +30,8 @@ public class PlayerInfo : MonoBehaviour {
 	}
 
 	#region Ready to show messages
-	public void Ready_Message(string type) {
-		Show_Message(type);
+	public void Ready_Message(string message) {
+		Show_Message(message);
 	}
 
 	/// <summary>

@@ -1024,9 +1024,9 @@ public class PlayerInv_Scr : MonoBehaviour
         {
             GameObject[] agArray = GameObject.FindGameObjectsWithTag("AutoGun");
             int agLen = agArray.Length;
-            for (int typTarg = 0; typTarg < agLen; typTarg++)
+            for (int i = 0; i < agLen; i++)
             {
-                agArray[typTarg].GetComponent<AutoGun_Scr>().Reset_Target();
+                agArray[i].GetComponent<AutoGun_Scr>().Reset_Target();
             }
         }
     }
@@ -1995,12 +1995,12 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("ma", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 // Index i here must pair with the same i in Load_SetUp and ClearPreviousSaves, and
                 // the key prefixes must match exactly.
-                PlayerPrefsX.SetVector3("mp" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("mr" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("mp" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("mr" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2012,10 +2012,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("smia", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("smp" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("smr" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("smp" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("smr" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2027,10 +2027,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("trwa", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("trp" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("trr" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("trp" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("trr" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2042,10 +2042,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("aga", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("agap" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("agar" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("agap" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("agar" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2057,10 +2057,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("gaa", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("gaap" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("gaar" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("gaap" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("gaar" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2072,10 +2072,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("mwa", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("mwap" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("mwar" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("mwap" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("mwar" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2087,10 +2087,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("dtea", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("dtep" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("dter" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("dtep" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("dter" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2102,10 +2102,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("bma", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("bmp" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("bmr" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("bmp" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("bmr" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2117,10 +2117,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("rblk", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("rblkp" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("rblkr" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("rblkp" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("rblkr" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2132,10 +2132,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("sflr", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("sflrp" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("sflrr" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("sflrp" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("sflrr" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2147,10 +2147,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("tret", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("tretp" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("tretr" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("tretp" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("tretr" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2162,10 +2162,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("lall", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("lallp" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("lallr" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("lallp" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("lallr" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2177,10 +2177,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("bltall", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("bltallp" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("bltallr" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("bltallp" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("bltallr" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2192,10 +2192,10 @@ public class PlayerInv_Scr : MonoBehaviour
             int objLen = getObjArray.Length;
             PlayerPrefs.SetInt("_bit", objLen);
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
-                PlayerPrefsX.SetVector3("bitp" + objAmt, getObjArray[objAmt].transform.position);
-                PlayerPrefsX.SetQuaternion("bitr" + objAmt, getObjArray[objAmt].transform.rotation);
+                PlayerPrefsX.SetVector3("bitp" + i, getObjArray[i].transform.position);
+                PlayerPrefsX.SetQuaternion("bitr" + i, getObjArray[i].transform.rotation);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2220,13 +2220,13 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("Mine");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
+                Show_TakenEffect(getObjArray[i].transform.position);
                 // Untagged first, as in Return_Power, so that ShowPower below no longer counts it.
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2237,12 +2237,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("StickyMine");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2253,12 +2253,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("TripWire");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2269,12 +2269,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("AutoGun");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2285,12 +2285,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("Gas");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2301,12 +2301,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("MiniWall");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2317,12 +2317,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("Dynamite");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             // No dynamite is left to fire.
@@ -2336,12 +2336,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("BladeMine");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2352,12 +2352,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("RoadBlock");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2368,12 +2368,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("SpikeFloor");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2384,12 +2384,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("Turret");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2400,12 +2400,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("LazerWall");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2416,17 +2416,17 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("Blaster");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
+                Show_TakenEffect(getObjArray[i].transform.position);
 
                 // The blaster's target is destroyed on its own, because it is not under the
                 // blaster when placed.
-                Destroy(getObjArray[objAmt].GetComponent<Blaster_Scr>().blTarget.gameObject);
+                Destroy(getObjArray[i].GetComponent<Blaster_Scr>().blTarget.gameObject);
 
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);
@@ -2437,12 +2437,12 @@ public class PlayerInv_Scr : MonoBehaviour
             GameObject[] getObjArray = GameObject.FindGameObjectsWithTag("Bait");
             int objLen = getObjArray.Length;
 
-            for (int objAmt = 0; objAmt < objLen; objAmt++)
+            for (int i = 0; i < objLen; i++)
             {
                 //SHOW TAKEN ICONS
-                Show_TakenEffect(getObjArray[objAmt].transform.position);
-                getObjArray[objAmt].tag = "Untagged";
-                Destroy(getObjArray[objAmt]);
+                Show_TakenEffect(getObjArray[i].transform.position);
+                getObjArray[i].tag = "Untagged";
+                Destroy(getObjArray[i]);
             }
 
             Array.Clear(getObjArray, 0, getObjArray.Length);

@@ -16,9 +16,9 @@ public class Splash_Scr : MonoBehaviour {
 	
 	private void LoadingScene_Create() {
 		
-		GameObject lFabric = Instantiate(Resources.Load("1_CanvasResource/Loading_frame") as GameObject);
-		lFabric.transform.SetParent(GameObject.Find("Canvas").transform, false);
-		lFabric.transform.SetAsLastSibling();
-		lFabric.transform.position = GameObject.Find("ScreenCenter_Pos").transform.position;
+		GameObject loadingFrame = Instantiate(Resources.Load("1_CanvasResource/Loading_frame") as GameObject);
+		loadingFrame.transform.SetParent(GameObject.Find("Canvas").transform, false);
+		loadingFrame.transform.SetAsLastSibling();
+		loadingFrame.transform.position = GameObject.Find("ScreenCenter_Pos").transform.position;
 	}
 }
