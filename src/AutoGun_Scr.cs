@@ -73,23 +73,23 @@ public class AutoGun_Scr : MonoBehaviour
             Vector3 vectHit=oth.transform.position;
             // The first child's name under ZHealth holds the zombie's health as a number; if it
             // does not parse, no damage is done but the shot still happens.
-            string sn=oth.transform.Find("ZHealth").transform.GetChild(0).transform.name;
-            int n;
-            if(int.TryParse(sn, out n))
+            string healthStr=oth.transform.Find("ZHealth").transform.GetChild(0).transform.name;
+            int health;
+            if(int.TryParse(healthStr, out health))
             {
-                GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(oth.gameObject,n,6);
+                GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(oth.gameObject,health,6);
             }
-            GameObject ScFlash=transform.Find("GunF").gameObject;
-            Vector3 pos=ScFlash.transform.position;
-            Quaternion rot=ScFlash.transform.rotation;
-            GameObject DumFlash=Instantiate(ScFlash);
-            DumFlash.transform.SetPositionAndRotation(pos,rot);
+            GameObject flashTemplate=transform.Find("GunF").gameObject;
+            Vector3 pos=flashTemplate.transform.position;
+            Quaternion rot=flashTemplate.transform.rotation;
+            GameObject flash=Instantiate(flashTemplate);
+            flash.transform.SetPositionAndRotation(pos,rot);
             // The flash is parented to the turret, so it is removed along with it.
-            DumFlash.transform.parent=transform;
-            DumFlash.transform.Find("Flash_1").gameObject.GetComponent<MeshRenderer>().enabled=true;
-            DumFlash.transform.Find("Flash_2").gameObject.GetComponent<MeshRenderer>().enabled=true;
-            DumFlash.transform.Find("Flash_3").gameObject.GetComponent<MeshRenderer>().enabled=true;
-            Destroy(DumFlash, (30 * Time.deltaTime) / Time.timeScale);
+            flash.transform.parent=transform;
+            flash.transform.Find("Flash_1").gameObject.GetComponent<MeshRenderer>().enabled=true;
+            flash.transform.Find("Flash_2").gameObject.GetComponent<MeshRenderer>().enabled=true;
+            flash.transform.Find("Flash_3").gameObject.GetComponent<MeshRenderer>().enabled=true;
+            Destroy(flash, (30 * Time.deltaTime) / Time.timeScale);
             GameObject.Find("LevelManager").GetComponent<Effects_Scr>().Create_Effect("ZRed_1",vectHit);
             GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("Gun");
             // Each hit moves the name one step, so the turret fires three times in total from

@@ -46,20 +46,20 @@ public class AutoSpear_Scr : MonoBehaviour
         if(oth.tag=="Zomb"){
         // The name counts shots; Autospear_4 means used up.
         if(this.name!="Autospear_4"){
-            GameObject myObj = transform.Find("Spear").gameObject;
-            GameObject NObj = Instantiate(myObj);
-            NObj.name="usedSpear";
+            GameObject spearTemplate = transform.Find("Spear").gameObject;
+            GameObject spear = Instantiate(spearTemplate);
+            spear.name="usedSpear";
             // The template spear keeps its collider disabled; only the fired copy can hit.
-            NObj.GetComponent<BoxCollider>().enabled=true;
-            NObj.transform.SetPositionAndRotation(myObj.transform.position,myObj.transform.rotation);
-            Rigidbody rb = NObj.AddComponent<Rigidbody>();
+            spear.GetComponent<BoxCollider>().enabled=true;
+            spear.transform.SetPositionAndRotation(spearTemplate.transform.position,spearTemplate.transform.rotation);
+            Rigidbody rb = spear.AddComponent<Rigidbody>();
             rb.useGravity = false;
             // Low mass makes a force of 15 move the spear quickly without gravity.
             rb.mass = 0.02f;
             rb.AddForce(transform.forward *15);
-            NObj.GetComponent<SpearFly_Scr>().enabled=true;
+            spear.GetComponent<SpearFly_Scr>().enabled=true;
             // Copies are removed after about 40 frames' worth of time whether or not they hit.
-            Destroy(NObj, (40 * Time.deltaTime) / Time.timeScale);
+            Destroy(spear, (40 * Time.deltaTime) / Time.timeScale);
             GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("Gun");
             switch(this.name){
                 case "Autospear_1":

@@ -5,17 +5,17 @@ using UnityEngine;
 /// </summary>
 public class BLTarget_Scr : MonoBehaviour
 {
-    Transform parent;
+    Transform blaster;
     public void SetUp_Parent(){
         // Keeps the blaster reference before the parent link is broken.
-        parent=this.transform.parent.transform;
+        blaster=this.transform.parent.transform;
         this.transform.parent=null;
         // Moved under RigidObj so it stays in place independently of the blaster.
         this.transform.parent=GameObject.Find("RigidObj").transform;
     }
     void OnTriggerEnter(Collider oth) {
         if(oth.tag=="Zomb"){
-            parent.GetComponent<Blaster_Scr>().FireBlast();
+            blaster.GetComponent<Blaster_Scr>().FireBlast();
         }
     }
 }

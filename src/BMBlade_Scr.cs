@@ -25,11 +25,11 @@ public class BMBlade_Scr : MonoBehaviour
             GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("ChangeWeap"); 
             // Health is read from the first ZHealth child's name; a non-number skips damage but
             // still removes the blade.
-            string sn=other.transform.Find("ZHealth").transform.GetChild(0).transform.name;
-            int n;
-            if(int.TryParse(sn, out n))
+            string healthStr=other.transform.Find("ZHealth").transform.GetChild(0).transform.name;
+            int health;
+            if(int.TryParse(healthStr, out health))
             {
-                GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(other.gameObject,n,6);
+                GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(other.gameObject,health,6);
             }
             Destroy(this.gameObject);
         }

@@ -15,13 +15,13 @@ public class BladeMine_Scr : MonoBehaviour
         EffSc.Create_Effect("FD_1",this.transform.position);
         EffSc.Create_Effect("DBlast_2",this.transform.position);
         GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("DroneLift");
-        GameObject BaldeSet=transform.Find("BladesSet").gameObject;
+        GameObject bladeSet=transform.Find("BladesSet").gameObject;
         // Lifts the blades half a unit before release.
-        BaldeSet.transform.position+=transform.up*0.5f;
-        int child_count = BaldeSet.transform.childCount;
+        bladeSet.transform.position+=transform.up*0.5f;
+        int child_count = bladeSet.transform.childCount;
         for (int i = 0; i < child_count; i++)
         {
-            GameObject child = BaldeSet.transform.GetChild(i).gameObject;
+            GameObject child = bladeSet.transform.GetChild(i).gameObject;
             // BMBlade_Scr only acts on blades with this name, so unreleased blades do nothing.
             child.name="ReadyBlade";
             Rigidbody rb = child.AddComponent<Rigidbody>();
@@ -33,7 +33,7 @@ public class BladeMine_Scr : MonoBehaviour
             Destroy(child, (300 * Time.deltaTime) / Time.timeScale);
         }
         // Detaching keeps the blades alive when the mine is destroyed below.
-        BaldeSet.transform.DetachChildren();
+        bladeSet.transform.DetachChildren();
         Destroy(this.gameObject);
    }
   }

@@ -12,11 +12,11 @@ public class BlastRadius_Scr : MonoBehaviour {
 			int dmg = 6;
 			// The current health is stored as the name of ZHealth's first child. A name that is
 			// not a number is skipped with no damage.
-			string hp_1 = other.transform.Find ("ZHealth").transform.GetChild (0).transform.name;
-			int hp_2;
-			if(int.TryParse(hp_1, out hp_2))
+			string healthStr = other.transform.Find ("ZHealth").transform.GetChild (0).transform.name;
+			int health;
+			if(int.TryParse(healthStr, out health))
 			{
-				GameObject.Find ("EnemyManager").GetComponent<EnemyManager_Scr> ().ReduceHealth (other.gameObject, hp_2, dmg);
+				GameObject.Find ("EnemyManager").GetComponent<EnemyManager_Scr> ().ReduceHealth (other.gameObject, health, dmg);
 			}
 		}
 	}

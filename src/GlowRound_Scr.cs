@@ -16,12 +16,12 @@ public class GlowRound_Scr : MonoBehaviour
 
     void Expland()
     {
-        float expandSpeed = 0.2f;
+        float expandZ = 0.2f;
         float expandXY = 0.04f;
         Vector3 oldSize = this.transform.localScale;
         // Z grows five times faster than X and Y, e.g. each call adds 0.04 to X and Y and 0.2 to
         // Z.
-        Vector3 newSize=new Vector3((oldSize.x+expandXY),(oldSize.y+expandXY),(oldSize.z+expandSpeed));
+        Vector3 newSize=new Vector3((oldSize.x+expandXY),(oldSize.y+expandXY),(oldSize.z+expandZ));
         this.transform.localScale=newSize;
     }
 }

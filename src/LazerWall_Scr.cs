@@ -7,11 +7,11 @@ public class LazerWall_Scr : MonoBehaviour
 {
     void OnTriggerEnter(Collider oth) {
         if(oth.tag=="Zomb"){
-            string sn=oth.transform.Find("ZHealth").transform.GetChild(0).transform.name;
-            int n;
-            if(int.TryParse(sn, out n))
+            string healthStr=oth.transform.Find("ZHealth").transform.GetChild(0).transform.name;
+            int health;
+            if(int.TryParse(healthStr, out health))
             {
-                GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(oth.gameObject,n,6);
+                GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(oth.gameObject,health,6);
                 GameObject.Find("LevelManager").GetComponent<Effects_Scr>().Create_Effect("S2",this.transform.position);
                 GameObject.Find("Audio_Effects").GetComponent<AudioEffects_Scr>().PlayEffect("zhit");
             }

@@ -24,20 +24,20 @@ public class MiniWall_Scr : MonoBehaviour
                     hNum--;
                     transform.Find("WHealth").GetChild(0).name = hNum.ToString();
 
-                    Renderer middleCheck = transform.Find("Wall").GetComponent<Renderer>();
+                    Renderer wallRenderer = transform.Find("Wall").GetComponent<Renderer>();
                     // Only values 1 to 9 swap the texture; at 10 or higher the current texture
                     // stays, and 0 is handled below, so walls needs at least 10 entries.
                     switch (hNum)
                     {
-                        case 9: middleCheck.material.mainTexture = walls[9]; break;
-                        case 8: middleCheck.material.mainTexture = walls[8]; break;
-                        case 7: middleCheck.material.mainTexture = walls[7]; break;
-                        case 6: middleCheck.material.mainTexture = walls[6]; break;
-                        case 5: middleCheck.material.mainTexture = walls[5]; break;
-                        case 4: middleCheck.material.mainTexture = walls[4]; break;
-                        case 3: middleCheck.material.mainTexture = walls[3]; break;
-                        case 2: middleCheck.material.mainTexture = walls[2]; break;
-                        case 1: middleCheck.material.mainTexture = walls[1]; break;
+                        case 9: wallRenderer.material.mainTexture = walls[9]; break;
+                        case 8: wallRenderer.material.mainTexture = walls[8]; break;
+                        case 7: wallRenderer.material.mainTexture = walls[7]; break;
+                        case 6: wallRenderer.material.mainTexture = walls[6]; break;
+                        case 5: wallRenderer.material.mainTexture = walls[5]; break;
+                        case 4: wallRenderer.material.mainTexture = walls[4]; break;
+                        case 3: wallRenderer.material.mainTexture = walls[3]; break;
+                        case 2: wallRenderer.material.mainTexture = walls[2]; break;
+                        case 1: wallRenderer.material.mainTexture = walls[1]; break;
                     }
 
                     //Create Effect

@@ -38,19 +38,19 @@ public class SpearFly_Scr : MonoBehaviour
             transform.position.z);
             //Rotate the blood spawns a little for realism
             int randNum = Random.Range(0, 4);
-            float degreePayload = 0;
+            float yawDegrees = 0;
 
             // Adds a random quarter turn; 360 looks the same as 0, so there are four distinct
             // looks.
             switch (randNum)
             {
-                case 0: degreePayload = 90f; break;
-                case 1: degreePayload = 180f; break;
-                case 2: degreePayload = 270f; break;
-                case 3: degreePayload = 360f; break;
+                case 0: yawDegrees = 90f; break;
+                case 1: yawDegrees = 180f; break;
+                case 2: yawDegrees = 270f; break;
+                case 3: yawDegrees = 360f; break;
             }
 
-            blood2.transform.Rotate(0, degreePayload, 0);
+            blood2.transform.Rotate(0, yawDegrees, 0);
 
             // Floor blood lasts twenty times longer than the splash, e.g. 20 seconds against 1 at
             // 0.02 seconds per frame.

@@ -9,8 +9,8 @@ public class Spear_Scr : MonoBehaviour
         if (oth.tag == "Zomb" && name != "Spear_4")
         {
             //Grab the movements of the zomb
-            Vector3 moveZ = oth.transform.position;
-            Quaternion rotZ = oth.transform.rotation;
+            Vector3 zombPos = oth.transform.position;
+            Quaternion zombRot = oth.transform.rotation;
 
             //disable collider
             oth.gameObject.GetComponent<BoxCollider>().enabled = false;
@@ -31,7 +31,7 @@ public class Spear_Scr : MonoBehaviour
             // The corpse animator is cloned from a scene object, so ZAnim_1 and ZAnim_2 must exist
             // in the scene.
             GameObject obj = Instantiate(zAnim);            
-            obj.transform.SetPositionAndRotation(moveZ, rotZ);
+            obj.transform.SetPositionAndRotation(zombPos, zombRot);
             obj.transform.parent = gameObject.transform;
 
             // The name counts kills: Spear_1 to Spear_2 to Spear_3 to Spear_4, so each spear takes

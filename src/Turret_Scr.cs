@@ -12,7 +12,7 @@ public class Turret_Scr : MonoBehaviour
     private GameObject target;
     private float dist;
     private float rotAmnt;
-    private float rotSpd;
+    private float stepFrames;
     private Quaternion startRot;
 
     /// <summary>
@@ -33,7 +33,7 @@ public class Turret_Scr : MonoBehaviour
         target = null;
         dist = 10;
         rotAmnt = 2;
-        rotSpd = 2f;
+        stepFrames = 2f;
         // The head rotation saved here is the centre the sweep resets to.
         startRot = head.transform.rotation;
 
@@ -52,7 +52,7 @@ public class Turret_Scr : MonoBehaviour
         head.transform.rotation = startRot;
         // Interval is 2 frames' worth of time, measured only once, at the frame rate when it is
         // called.
-        InvokeRepeating("Rotate", 0f, rotSpd * Time.deltaTime / Time.timeScale);
+        InvokeRepeating("Rotate", 0f, stepFrames * Time.deltaTime / Time.timeScale);
     }
 
     /// <summary>
