@@ -56,28 +56,28 @@ public class AmmoManager_Scr : MonoBehaviour {
         // are updated. Each slot must have at least one child, or GetChild(0) throws.
         int weap_slot = 0;
         // WSwitch0 is on hand
-        Transform tempItem_0;
+        Transform slot_0;
         // 进入是否存在此物品的check
-        Transform tempItem_1 = ply.transform.Find("Body").transform.Find("ItemPlace_1").transform;
-        Transform tempItem_2 = ply.transform.Find("Body").transform.Find("ItemPlace_2").transform;
-        Transform tempItem_3 = ply.transform.Find("Body").transform.Find("ItemPlace_3").transform;
-        Transform tempItem_4 = ply.transform.Find("Body").transform.Find("ItemPlace_4").transform;
+        Transform slot_1 = ply.transform.Find("Body").transform.Find("ItemPlace_1").transform;
+        Transform slot_2 = ply.transform.Find("Body").transform.Find("ItemPlace_2").transform;
+        Transform slot_3 = ply.transform.Find("Body").transform.Find("ItemPlace_3").transform;
+        Transform slot_4 = ply.transform.Find("Body").transform.Find("ItemPlace_4").transform;
 
-        tempItem_0 = ply.transform.Find("Body").transform.Find("Arms").transform.Find("ItemPos").transform.Find("ItemPos_2").transform;
+        slot_0 = ply.transform.Find("Body").transform.Find("Arms").transform.Find("ItemPos").transform.Find("ItemPos_2").transform;
 
-        if (tempItem_0.GetChild(0).name == weap) {
+        if (slot_0.GetChild(0).name == weap) {
             weap_slot = 0;
         }
-        else if (tempItem_1.GetChild(0).name == weap) {
+        else if (slot_1.GetChild(0).name == weap) {
             weap_slot = 1;
         }
-        else if (tempItem_2.GetChild(0).name == weap) {
+        else if (slot_2.GetChild(0).name == weap) {
             weap_slot = 2;
         }
-        else if (tempItem_3.GetChild(0).name == weap) {
+        else if (slot_3.GetChild(0).name == weap) {
             weap_slot = 3;
         }
-        else if (tempItem_4.GetChild(0).name == weap) {
+        else if (slot_4.GetChild(0).name == weap) {
             weap_slot = 4;
         }
 
@@ -134,17 +134,17 @@ public class AmmoManager_Scr : MonoBehaviour {
 
 
         if (arrowShow) {
-            GameObject _gotAmmo = GameObject.Find("WSwitch" + weap_slot.ToString()).transform.Find("GotArrow" + weap_slot.ToString()).gameObject;
+            GameObject _gotArrow = GameObject.Find("WSwitch" + weap_slot.ToString()).transform.Find("GotArrow" + weap_slot.ToString()).gameObject;
 
-            GameObject _goAmmo = Instantiate(_gotAmmo);
-            _goAmmo.name = "gAClone";
-            _goAmmo.transform.SetParent(GameObject.Find("WSwitch" + weap_slot.ToString()).transform, false);
-            _goAmmo.GetComponent<Image>().enabled = true;
+            GameObject arrowClone = Instantiate(_gotArrow);
+            arrowClone.name = "gAClone";
+            arrowClone.transform.SetParent(GameObject.Find("WSwitch" + weap_slot.ToString()).transform, false);
+            arrowClone.GetComponent<Image>().enabled = true;
 
             // Lifetime is 50 frames' worth of seconds at the current frame rate; for example, 0.02
             // s times 50 gives 1 s. Dividing by timeScale stretches it when time is slowed, and a
             // timeScale of 0 makes the lifetime infinite.
-            Destroy(_goAmmo, 50 * Time.deltaTime / Time.timeScale);
+            Destroy(arrowClone, 50 * Time.deltaTime / Time.timeScale);
         }
 
 
@@ -157,15 +157,15 @@ public class AmmoManager_Scr : MonoBehaviour {
     public void Grenade_Add() {
 
         // refills grenade
-        PlayerInv_Scr tempRef = GameObject.Find("LevelManager").GetComponent<PlayerInv_Scr>();
+        PlayerInv_Scr playerInv = GameObject.Find("LevelManager").GetComponent<PlayerInv_Scr>();
         // Grenades are added one at a time with no cap, and the on-screen count is refreshed right
         // after.
-        tempRef.plyGrenade++;
+        playerInv.plyGrenade++;
         GetComponent<PlayerManager>().Status_Show("Show_Grenade");
 
         // Clear the old arrow
-        if (tempRef.grenadeBtn.transform.Find("_gotArrow") != null) {
-            Destroy(tempRef.grenadeBtn.transform.Find("_gotArrow").gameObject);
+        if (playerInv.grenadeBtn.transform.Find("_gotArrow") != null) {
+            Destroy(playerInv.grenadeBtn.transform.Find("_gotArrow").gameObject);
         }
 
         // New item arrow
@@ -173,7 +173,7 @@ public class AmmoManager_Scr : MonoBehaviour {
 
         GameObject gotArrowObj = Instantiate(_gotArrow);
         gotArrowObj.name = "_gotArrow";
-        gotArrowObj.transform.SetParent(tempRef.grenadeBtn.transform, false);
+        gotArrowObj.transform.SetParent(playerInv.grenadeBtn.transform, false);
         gotArrowObj.GetComponent<Image>().enabled = true;
 
         Destroy(gotArrowObj, 50 * Time.deltaTime / Time.timeScale);

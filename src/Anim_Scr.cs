@@ -16,8 +16,8 @@ public class Anim_Scr : MonoBehaviour {
 	private GameObject player;
 	public string nowWeap;
 	public GameObject gFlash;
-	private float dist;
-	private float spd;
+	private float legDist;
+	private float legSpd;
 	private GameObject arm_1;
 	private GameObject arm_2;
 
@@ -30,10 +30,10 @@ public class Anim_Scr : MonoBehaviour {
 		player = GameObject.Find("Player");
 		nowWeap = string.Empty;
 		gFlash = null;
-		// dist is how far a leg swings either side of the hip on local z; spd is its speed in
+		// legDist is how far a leg swings either side of the hip on local z; legSpd is its speed in
 		// units per second.
-		dist = 0.07f;
-		spd = 1.8f;
+		legDist = 0.07f;
+		legSpd = 1.8f;
 		arm_1 = player.transform.Find("Body").transform.Find("Arms").transform.Find("Arm_1").gameObject;
 		arm_2 = player.transform.Find("Body").transform.Find("Arms").transform.Find("Arm_2").gameObject;
 		// Starts in the idle pose with an empty hand, so every empty slot button shows the empty
@@ -90,7 +90,7 @@ public class Anim_Scr : MonoBehaviour {
 
 
 
-	private void CreateItem_PlaceOnPlayer(string _It, int holdArm)
+	private void CreateItem_PlaceOnPlayer(string _item, int holdArm)
 	{
 		Transform it_1 = player.transform.Find("Body").transform.Find("ItemPlace_1").transform;
 		Transform it_2 = player.transform.Find("Body").transform.Find("ItemPlace_2").transform;
@@ -162,8 +162,8 @@ public class Anim_Scr : MonoBehaviour {
 			{
 				// The weapon is found by tag, so each weapon's tag must equal the state name
 				// passed in (e.g. "AssaultWeap").
-				GameObject.FindWithTag(_It).transform.SetPositionAndRotation(itPos_2.transform.position, itPos_2.transform.rotation);
-				GameObject.FindWithTag(_It).transform.parent = itPos_2.transform;
+				GameObject.FindWithTag(_item).transform.SetPositionAndRotation(itPos_2.transform.position, itPos_2.transform.rotation);
+				GameObject.FindWithTag(_item).transform.parent = itPos_2.transform;
 				// The slot the weapon came from now shows the empty sprite.
 				if(it_1.childCount == 0) { Show_WeaponBtn_Sprite(GameObject.Find("WSwitch1"), "Empty"); }
 				if(it_2.childCount == 0) { Show_WeaponBtn_Sprite(GameObject.Find("WSwitch2"), "Empty"); }
@@ -172,9 +172,9 @@ public class Anim_Scr : MonoBehaviour {
 			}
 
 			//Weapon Vars:
-			nowWeap = _It;
+			nowWeap = _item;
 			// Every weapon needs a GunBody/GunFlash child, or this lookup fails.
-			gFlash = GameObject.FindWithTag(_It).transform.Find("GunBody").transform.Find("GunFlash").gameObject;
+			gFlash = GameObject.FindWithTag(_item).transform.Find("GunBody").transform.Find("GunFlash").gameObject;
 			return;
 		}
 	}
@@ -188,7 +188,7 @@ public class Anim_Scr : MonoBehaviour {
 	public void SwitchWeaps(string _btnName)
 	{		
 		//ItemPos_2:
-		GameObject itm_2 = player.transform.Find("Body").transform.Find("Arms").transform.Find("ItemPos").transform.Find("ItemPos_2").gameObject;
+		GameObject itPos_2 = player.transform.Find("Body").transform.Find("Arms").transform.Find("ItemPos").transform.Find("ItemPos_2").gameObject;
 		Transform it_1 = player.transform.Find("Body").transform.Find("ItemPlace_1").transform;
 		Transform it_2 = player.transform.Find("Body").transform.Find("ItemPlace_2").transform;
 		Transform it_3 = player.transform.Find("Body").transform.Find("ItemPlace_3").transform;
@@ -210,8 +210,8 @@ public class Anim_Scr : MonoBehaviour {
 					weapon_2.transform.parent = null;
 					weapon_1.transform.SetPositionAndRotation(it_1.position, it_1.rotation);
 					weapon_1.transform.parent = it_1.transform;
-					weapon_2.transform.SetPositionAndRotation(itm_2.transform.position, itm_2.transform.rotation);
-					weapon_2.transform.parent = itm_2.transform;
+					weapon_2.transform.SetPositionAndRotation(itPos_2.transform.position, itPos_2.transform.rotation);
+					weapon_2.transform.parent = itPos_2.transform;
 					//Set Equiped Weapon:
 					nowWeap = weapon_2.name;
 					gFlash = weapon_2.transform.Find("GunBody").transform.Find("GunFlash").gameObject;
@@ -251,8 +251,8 @@ public class Anim_Scr : MonoBehaviour {
 					weapon_2.transform.parent = null;
 					weapon_1.transform.SetPositionAndRotation(it_2.position, it_2.rotation);
 					weapon_1.transform.parent = it_2.transform;
-					weapon_2.transform.SetPositionAndRotation (itm_2.transform.position, itm_2.transform.rotation);
-					weapon_2.transform.parent = itm_2.transform;
+					weapon_2.transform.SetPositionAndRotation (itPos_2.transform.position, itPos_2.transform.rotation);
+					weapon_2.transform.parent = itPos_2.transform;
 					//Set Equiped Weapon:
 					nowWeap = weapon_2.name;
 					gFlash = weapon_2.transform.Find("GunBody").transform.Find("GunFlash").gameObject;
@@ -290,8 +290,8 @@ public class Anim_Scr : MonoBehaviour {
 					weapon_2.transform.parent = null;
 					weapon_1.transform.SetPositionAndRotation(it_3.position, it_3.rotation);
 					weapon_1.transform.parent = it_3.transform;
-					weapon_2.transform.SetPositionAndRotation (itm_2.transform.position, itm_2.transform.rotation);
-					weapon_2.transform.parent = itm_2.transform;
+					weapon_2.transform.SetPositionAndRotation (itPos_2.transform.position, itPos_2.transform.rotation);
+					weapon_2.transform.parent = itPos_2.transform;
 					//Set Equiped Weapon:
 					nowWeap = weapon_2.name;
 					gFlash = weapon_2.transform.Find("GunBody").transform.Find("GunFlash").gameObject;
@@ -329,8 +329,8 @@ public class Anim_Scr : MonoBehaviour {
 					weapon_2.transform.parent = null;
 					weapon_1.transform.SetPositionAndRotation(it_4.position, it_4.rotation);
 					weapon_1.transform.parent = it_4.transform;
-					weapon_2.transform.SetPositionAndRotation (itm_2.transform.position, itm_2.transform.rotation);
-					weapon_2.transform.parent = itm_2.transform;
+					weapon_2.transform.SetPositionAndRotation (itPos_2.transform.position, itPos_2.transform.rotation);
+					weapon_2.transform.parent = itPos_2.transform;
 					//Set Equiped Weapon:
 					nowWeap = weapon_2.name;
 					gFlash = weapon_2.transform.Find("GunBody").transform.Find("GunFlash").gameObject;
@@ -437,13 +437,13 @@ public class Anim_Scr : MonoBehaviour {
 		if(LegOne.name == "Leg1")
 		{
 			//Moving to left position and back to right
-			if(oneLegPos.z < hipOriginPos.z + dist)
+			if(oneLegPos.z < hipOriginPos.z + legDist)
 			{
-				LegOne.Translate(Vector3.forward * spd*Time.deltaTime);
-				LegTwo.Translate(Vector3.back * spd*Time.deltaTime);
+				LegOne.Translate(Vector3.forward * legSpd*Time.deltaTime);
+				LegTwo.Translate(Vector3.back * legSpd*Time.deltaTime);
 			}
 			//Change leg after going left:
-			if(oneLegPos.z >= hipOriginPos.z + dist)
+			if(oneLegPos.z >= hipOriginPos.z + legDist)
 			{
 				// Renaming the child flips the direction for the next frame.
 				LegOne.name = "Leg2";
@@ -453,13 +453,13 @@ public class Anim_Scr : MonoBehaviour {
 			if(LegOne.name == "Leg2")
 		{			
 			//Moving to right position and back to left
-			if(oneLegPos.z > hipOriginPos.z -dist)
+			if(oneLegPos.z > hipOriginPos.z -legDist)
 			{
-				LegOne.Translate(Vector3.back * spd*Time.deltaTime);
-				LegTwo.Translate(Vector3.forward * spd*Time.deltaTime);
+				LegOne.Translate(Vector3.back * legSpd*Time.deltaTime);
+				LegTwo.Translate(Vector3.forward * legSpd*Time.deltaTime);
 			}
 			//Change leg after going right:
-			if(oneLegPos.z <= hipOriginPos.z - dist)
+			if(oneLegPos.z <= hipOriginPos.z - legDist)
 			{
 				LegOne.name = "Leg1";
 			}

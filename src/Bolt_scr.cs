@@ -70,10 +70,10 @@ public class Bolt_scr : MonoBehaviour {
 				GameObject.Find("LevelManager").GetComponent<Effects_Scr>().Create_Effect("BD_A",transform.position);
 				// Health is read from the name of the first child under "ZHealth"; if that name is
 				// not an integer, no damage is applied.
-				string secString = other.transform.Find("ZHealth").transform.GetChild(0).transform.name;
-				int newHealth;
+				string healthStr = other.transform.Find("ZHealth").transform.GetChild(0).transform.name;
+				int health;
 				
-				if(Int32.TryParse(secString,out newHealth)){
+				if(Int32.TryParse(healthStr,out health)){
 					
 					// Collider, tag and script are turned off before Destroy, because Destroy only
 					// takes effect at frame end and further contacts could otherwise count twice.
@@ -82,15 +82,15 @@ public class Bolt_scr : MonoBehaviour {
 						tag = "Untagged";
 						gameObject.GetComponent<Bolt_scr>().enabled = false;
 						Destroy(gameObject);
-						GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(other.gameObject,newHealth,6);
+						GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(other.gameObject,health,6);
 					}else if(name == "ABolt"){
 						gameObject.GetComponent<BoxCollider>().enabled = false;
 						tag = "Untagged";
 						gameObject.GetComponent<Bolt_scr>().enabled = false;
 						Destroy(gameObject);
-						GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(other.gameObject,newHealth,2);
+						GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(other.gameObject,health,2);
 					}else if(name == "SNBolt"){
-						GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(other.gameObject,newHealth,6);
+						GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().ReduceHealth(other.gameObject,health,6);
 					}else if(name == "RKTBolt"){
 						gameObject.GetComponent<BoxCollider>().enabled = false;
 						tag = "Untagged";
@@ -137,14 +137,14 @@ public class Bolt_scr : MonoBehaviour {
 		if(other.tag == "WeapAmmo"){
 			other.GetComponent<BoxCollider>().enabled = false;
 			
-			GameObject obj_2 = other.transform.Find("AmmoLight").gameObject;
-			obj_2.GetComponent<SpriteRenderer>().enabled = true;
+			GameObject ammoLight = other.transform.Find("AmmoLight").gameObject;
+			ammoLight.GetComponent<SpriteRenderer>().enabled = true;
 			
-			obj_2.transform.parent = null;
-			obj_2.transform.Rotate(0.0f,0.0f,UnityEngine.Random.Range(0.0f,360.0f));
+			ammoLight.transform.parent = null;
+			ammoLight.transform.Rotate(0.0f,0.0f,UnityEngine.Random.Range(0.0f,360.0f));
 			// Lifetime is ten frames' worth of time at the current frame rate, divided by
 			// timeScale; a timeScale of zero would divide by zero.
-			Destroy(obj_2,(10.0f * Time.deltaTime) / Time.timeScale);
+			Destroy(ammoLight,(10.0f * Time.deltaTime) / Time.timeScale);
 			
 			if(other.name == "GrenadeAmmo"){
 				Destroy(other.gameObject);

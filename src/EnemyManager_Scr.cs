@@ -122,21 +122,21 @@ public class EnemyManager_Scr : MonoBehaviour
             { Destroy(GameObject.Find("UnlockedFrame")); }
             //Script- - - - -
             PlayerJoystick_Script joy_Scr = GameObject.Find("Player").GetComponent<PlayerJoystick_Script>();
-            PlayerInv_Scr invClear_Scr = GameObject.Find("LevelManager").GetComponent<PlayerInv_Scr>();
+            PlayerInv_Scr playerInv_Scr = GameObject.Find("LevelManager").GetComponent<PlayerInv_Scr>();
             // Back to place mode, so walking over traps in the fight does not take them back.
-            invClear_Scr.placeRemove_State = "Place";
-            AmmoManager_Scr man = GameObject.Find("LevelManager").GetComponent<AmmoManager_Scr>();
+            playerInv_Scr.placeRemove_State = "Place";
+            AmmoManager_Scr ammoManager_Scr = GameObject.Find("LevelManager").GetComponent<AmmoManager_Scr>();
             //Give Ammo------										
-            invClear_Scr.plyGrenade = invClear_Scr.grenadeMax;
+            playerInv_Scr.plyGrenade = playerInv_Scr.grenadeMax;
             GameObject.Find("LevelManager").GetComponent<PlayerManager>().Status_Show("Show_Grenade");
             joy_Scr.ammo_Rocket = joy_Scr.ammo_Rocket_Max;
             joy_Scr.ammo_Bigboy = joy_Scr.ammo_Bigboy_Max;
             joy_Scr.ammo_Sniper = joy_Scr.ammo_Sniper_Max;
             joy_Scr.ammo_Assault = joy_Scr.ammo_Assault_Max;
-            man.Ammo_Add("RocketWeap", false);
-            man.Ammo_Add("BigboyWeap", false);
-            man.Ammo_Add("SniperWeap", false);
-            man.Ammo_Add("AssaultWeap", false);
+            ammoManager_Scr.Ammo_Add("RocketWeap", false);
+            ammoManager_Scr.Ammo_Add("BigboyWeap", false);
+            ammoManager_Scr.Ammo_Add("SniperWeap", false);
+            ammoManager_Scr.Ammo_Add("AssaultWeap", false);
 
             //GuiScale
             GameObject.Find("RotFrame").GetComponent<GUIAspectRatioScale>().NewGrowSize();
@@ -272,8 +272,8 @@ public class EnemyManager_Scr : MonoBehaviour
                 // name when it resets health.
                 zClone.name = zTypes[randIndex].name;
 
-                int randSpawnPos = Random.Range(0, spawn.Length);
-                zClone.transform.position = spawn[randSpawnPos].transform.position;
+                int randSpawnIndex = Random.Range(0, spawn.Length);
+                zClone.transform.position = spawn[randSpawnIndex].transform.position;
                 zClone.GetComponent<NavMeshAgent>().enabled = true;
                 zClone.GetComponent<NavMeshAgent>().speed = randZSpeed();
 
@@ -316,12 +316,12 @@ public class EnemyManager_Scr : MonoBehaviour
             if (moveChoose > 0)
             {
                 GameObject[] allGoals = GameObject.FindGameObjectsWithTag("Goal");
-                int randGoalPos = Random.Range(0, allGoals.Length);
-                string goalName = allGoals[randGoalPos].name;
+                int randGoalIndex = Random.Range(0, allGoals.Length);
+                string goalName = allGoals[randGoalIndex].name;
                 _z.transform.Find("NpcGoal").transform.GetChild(0).name = goalName;
                 //Move- - - - -
-                _z.transform.LookAt(allGoals[randGoalPos].transform);
-                _z.GetComponent<NavMeshAgent>().destination = allGoals[randGoalPos].transform.position;
+                _z.transform.LookAt(allGoals[randGoalIndex].transform);
+                _z.GetComponent<NavMeshAgent>().destination = allGoals[randGoalIndex].transform.position;
             }
         }
     }
@@ -375,16 +375,16 @@ public class EnemyManager_Scr : MonoBehaviour
 
     }
 
-    public void ReduceHealth(GameObject _z, int hth, int reduce)
+    public void ReduceHealth(GameObject _z, int health, int reduce)
     {
-        hth -= reduce;
-        // Health is stored as the name of the ZHealth child. hth is the value the caller read from
+        health -= reduce;
+        // Health is stored as the name of the ZHealth child. health is the value the caller read from
         // there, and the new value is written back.
-        _z.transform.Find("ZHealth").transform.GetChild(0).transform.name = hth.ToString();
+        _z.transform.Find("ZHealth").transform.GetChild(0).transform.name = health.ToString();
         //Effects- - - - -
         effects_Scr.Create_Effect("ZB_Sprd_1", _z.transform.position);//Spread
         effects_Scr.Create_Effect("Hit1", _z.transform.position); //Spread
-        if (hth <= 0)
+        if (health <= 0)
         {
             // Turning the collider off stops further hits while the death is processed.
             _z.gameObject.GetComponent<BoxCollider>().enabled = false;
@@ -420,10 +420,10 @@ public class EnemyManager_Scr : MonoBehaviour
                 default: _z.transform.Find("ZHealth").GetChild(0).transform.name = zTypes.Find(t => t.name == _z.name).transform.Find("ZHealth").GetChild(0).name; break;
             }
             //Move to spawn- - - - -
-            int randSpawnPos = Random.Range(0, spawn.Length);
+            int randSpawnIndex = Random.Range(0, spawn.Length);
             // Warp moves the agent while it is still disabled, so it does not path-find across the
             // map. It is enabled right after.
-            _z.GetComponent<NavMeshAgent>().Warp(spawn[randSpawnPos].transform.position);
+            _z.GetComponent<NavMeshAgent>().Warp(spawn[randSpawnIndex].transform.position);
             _z.GetComponent<NavMeshAgent>().enabled = true;
             _z.GetComponent<BoxCollider>().enabled = true;
             //Move- - - - -
@@ -451,11 +451,11 @@ public class EnemyManager_Scr : MonoBehaviour
 
             if (GameObject.FindGameObjectsWithTag("WeapAmmo").Length > 0)
             {
-                GameObject[] lootSpawn = GameObject.FindGameObjectsWithTag("WeapAmmo");
-                int lootAmount = lootSpawn.Length;
+                GameObject[] allLoot = GameObject.FindGameObjectsWithTag("WeapAmmo");
+                int lootAmount = allLoot.Length;
                 for (int i = 0; i < lootAmount; i++)
                 {
-                    Destroy(lootSpawn[i].gameObject);
+                    Destroy(allLoot[i].gameObject);
                 }
             }
         }

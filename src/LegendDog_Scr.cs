@@ -54,8 +54,8 @@ public class LegendDog_Scr : MonoBehaviour
             //Look at the target and move towards it
             transform.LookAt(targ);
             // Moves only in x and z, keeping the dog at its start height.
-            Vector3 trigTarg = new Vector3(targ.position.x, startPos.y, targ.position.z);
-            transform.position = Vector3.MoveTowards(transform.position, trigTarg, spd * Time.deltaTime / t_scale);
+            Vector3 destin = new Vector3(targ.position.x, startPos.y, targ.position.z);
+            transform.position = Vector3.MoveTowards(transform.position, destin, spd * Time.deltaTime / t_scale);
 
             MoveLegs();
         }
@@ -80,7 +80,7 @@ public class LegendDog_Scr : MonoBehaviour
     {
         Transform leg1 = hipTrans.GetChild(0).transform;
         Transform leg2 = hipTrans.GetChild(1).transform;
-        float legMid = 0.12f;
+        float legStep = 0.12f;
 
         // Swapping the names each call swings the two legs in turn, 0.12 units forward and back,
         // for a walk cycle.
@@ -89,16 +89,16 @@ public class LegendDog_Scr : MonoBehaviour
             leg1.name = "Leg2";
             leg2.name = "Leg1";
 
-            leg1.transform.position += transform.forward * legMid;
-            leg2.transform.position -= transform.forward * legMid;
+            leg1.transform.position += transform.forward * legStep;
+            leg2.transform.position -= transform.forward * legStep;
         }
         else if(leg1.name == "Leg2")
         {
             leg1.name = "Leg1";
             leg2.name = "Leg2";
 
-            leg1.transform.position -= transform.forward * legMid;
-            leg2.transform.position += transform.forward * legMid;
+            leg1.transform.position -= transform.forward * legStep;
+            leg2.transform.position += transform.forward * legStep;
         }
     }
 
@@ -165,9 +165,9 @@ public class LegendDog_Scr : MonoBehaviour
                 }
 
                 //Create blood particle and set the particle to parent
-                GameObject bprefab = GameObject.Find("BloodPart");
+                GameObject bloodPart = GameObject.Find("BloodPart");
 
-                GameObject objClone = Instantiate(bprefab, transform.position,
+                GameObject objClone = Instantiate(bloodPart, transform.position,
                     Quaternion.LookRotation(-transform.up));
 
                 objClone.transform.SetParent(transform, true);

@@ -47,8 +47,8 @@ public class Marine_Scr : MonoBehaviour {
 			grenade.name = "Grenade";
 			grenade.GetComponent<Rigidbody>().useGravity = true;
 
-			float rNum = Random.Range(500f, 1000f);
-			grenade.GetComponent<Rigidbody>().AddForce(transform.forward * rNum);
+			float throwForce = Random.Range(500f, 1000f);
+			grenade.GetComponent<Rigidbody>().AddForce(transform.forward * throwForce);
 			grenade.GetComponent<Rigidbody>().AddTorque(transform.forward * 200); 
 			grenade.GetComponent<Grenade_Scr>().Start_CountDown();
 		}
@@ -114,35 +114,35 @@ public class Marine_Scr : MonoBehaviour {
 	
 	public void MoveLegs() {
 	
-		Vector3 chestPos = hipTrans.localPosition;
-		Transform origLeg1 = hipTrans.GetChild(0).transform;
-		Transform origLeg2 = hipTrans.GetChild(1).transform;
-		Vector3 leg1Pos = origLeg1.localPosition;
+		Vector3 hipPos = hipTrans.localPosition;
+		Transform leg1 = hipTrans.GetChild(0).transform;
+		Transform leg2 = hipTrans.GetChild(1).transform;
+		Vector3 leg1Pos = leg1.localPosition;
 		float legDist = 0.07f;
 		float speed = 1.5f;
 		
-		if(origLeg1.name == "Leg1") {
+		if(leg1.name == "Leg1") {
 		
-			if(leg1Pos.z < chestPos.z + legDist) {
+			if(leg1Pos.z < hipPos.z + legDist) {
 			
-				origLeg1.Translate(Vector3.forward * speed * Time.deltaTime);
-				origLeg2.Translate(Vector3.back * speed * Time.deltaTime);
+				leg1.Translate(Vector3.forward * speed * Time.deltaTime);
+				leg2.Translate(Vector3.back * speed * Time.deltaTime);
 			}
 			
-			if(leg1Pos.z >= chestPos.z + legDist) {			
-				origLeg1.name = "Leg2";
+			if(leg1Pos.z >= hipPos.z + legDist) {			
+				leg1.name = "Leg2";
 			}
 		
-		}else if(origLeg1.name == "Leg2") {
+		}else if(leg1.name == "Leg2") {
 		
-			if(leg1Pos.z > chestPos.z - legDist) {
+			if(leg1Pos.z > hipPos.z - legDist) {
 			
-				origLeg1.Translate(Vector3.back * speed * Time.deltaTime);
-				origLeg2.Translate(Vector3.forward * speed * Time.deltaTime);
+				leg1.Translate(Vector3.back * speed * Time.deltaTime);
+				leg2.Translate(Vector3.forward * speed * Time.deltaTime);
 			}
 			
-			if(leg1Pos.z <= chestPos.z - legDist) {			
-				origLeg1.name = "Leg1";
+			if(leg1Pos.z <= hipPos.z - legDist) {			
+				leg1.name = "Leg1";
 			}
 		
 		}

@@ -43,8 +43,8 @@ public class PlayerJoystick_Script : MonoBehaviour {
     [Space(10)]
     [Range(0, 50)]
 	public float rotateSpeed;   
-	private int move_TouchPos;
-	private int rot_TouchPos;
+	private int move_TouchIndex;
+	private int rot_TouchIndex;
 
 	private Vector3 HidePos;
 	private AudioEffects_Scr audioEffects_Scr;
@@ -94,9 +94,9 @@ public class PlayerJoystick_Script : MonoBehaviour {
 		//setup up player rotation speed (between (0-50))% 
 		rotateSpeed = 10f;
 
-		move_TouchPos = 0;
+		move_TouchIndex = 0;
 
-		rot_TouchPos = 0;
+		rot_TouchIndex = 0;
 
 		HidePos = GameObject.Find("Hide_Pos").transform.position;
 
@@ -134,12 +134,12 @@ public class PlayerJoystick_Script : MonoBehaviour {
 					if (Input.GetTouch(i).phase == TouchPhase.Began || Input.GetTouch(i).phase == TouchPhase.Stationary || Input.GetTouch(i).phase == TouchPhase.Moved) {
 
 						//move Joystick position
-						move_TouchPos = i;
+						move_TouchIndex = i;
 						isMoving = true;
 						// GUITexture positions are viewport fractions. A touch at (540, 960) on a
 						// 1080x1920 screen becomes (0.5, 0.5).
-						moveHandle.transform.position = new Vector3 (Input.GetTouch(move_TouchPos).position.x / screenWidth, Input.GetTouch(move_TouchPos).position.y / screenHeight, 1);
-						MovePlayerAction(isMoving, move_TouchPos);
+						moveHandle.transform.position = new Vector3 (Input.GetTouch(move_TouchIndex).position.x / screenWidth, Input.GetTouch(move_TouchIndex).position.y / screenHeight, 1);
+						MovePlayerAction(isMoving, move_TouchIndex);
 					} else if (Input.GetTouch(i).phase == TouchPhase.Ended) {
 						ResetMoving();						
 					}
@@ -151,11 +151,11 @@ public class PlayerJoystick_Script : MonoBehaviour {
 					if (Input.GetTouch(i).phase == TouchPhase.Began || Input.GetTouch(i).phase == TouchPhase.Stationary || Input.GetTouch(i).phase == TouchPhase.Moved) {
 
 						//move Joystick position
-						rot_TouchPos = i;
+						rot_TouchIndex = i;
 						isRotating = true;
-						rotHandle.transform.position = new Vector3 (Input.GetTouch(rot_TouchPos).position.x / screenWidth, Input.GetTouch(rot_TouchPos).position.y / screenHeight, 1);
+						rotHandle.transform.position = new Vector3 (Input.GetTouch(rot_TouchIndex).position.x / screenWidth, Input.GetTouch(rot_TouchIndex).position.y / screenHeight, 1);
 
-						RotPlayerAction(isRotating, rot_TouchPos);
+						RotPlayerAction(isRotating, rot_TouchIndex);
 						
 						// HGWeap and AssaultWeap fire while the stick is held. Bigboy, Sniper and
 						// Rocket fire on release. Sniper and Rocket show their aim ray while held.
@@ -300,7 +300,7 @@ public class PlayerJoystick_Script : MonoBehaviour {
 
 	public void ResetMoving()
 	{
-		move_TouchPos = 0;
+		move_TouchIndex = 0;
 		isMoving = false;
 		// Velocity is cleared only when the handle was off-centre, so a resting stick does not
 		// stop motion from other forces.
@@ -314,7 +314,7 @@ public class PlayerJoystick_Script : MonoBehaviour {
 	{
 		isRotating = false;
 		//Rot_Joystick
-		rot_TouchPos = 0;
+		rot_TouchIndex = 0;
 		if (rotHandle.transform.position != rotFrame.transform.position) {
 			rotHandle.transform.position = rotHandleOriginalPosition;
 		}
@@ -340,15 +340,15 @@ public class PlayerJoystick_Script : MonoBehaviour {
 			this.GetComponent<Rigidbody>().AddForce(this.transform.forward * forceValue * Time.deltaTime / t_Scale);
 
 			GameObject Maincamera = GameObject.Find("MainCamera");
-			Vector3 hp = Maincamera.transform.eulerAngles;
-			Quaternion quatRot = Quaternion.Euler(0, (angle * Mathf.Rad2Deg) + hp.y, 0);
+			Vector3 camAngles = Maincamera.transform.eulerAngles;
+			Quaternion quatRot = Quaternion.Euler(0, (angle * Mathf.Rad2Deg) + camAngles.y, 0);
 			this.transform.rotation = quatRot;
 
 			anim_Scr.MoveLegs(this.transform.Find("Hip"));
 		} else if (isRotating == true) {
 			GameObject Maincamera = GameObject.Find("MainCamera");
-			Vector3 hp = Maincamera.transform.eulerAngles;
-			Quaternion quatRot = Quaternion.Euler(0, (angle * Mathf.Rad2Deg) + hp.y, 0);
+			Vector3 camAngles = Maincamera.transform.eulerAngles;
+			Quaternion quatRot = Quaternion.Euler(0, (angle * Mathf.Rad2Deg) + camAngles.y, 0);
 			rotBlock.transform.rotation = quatRot;
 
 			this.GetComponent<Rigidbody>().AddForce(rotBlock.transform.forward * forceValue * Time.deltaTime / t_Scale);
@@ -363,8 +363,8 @@ public class PlayerJoystick_Script : MonoBehaviour {
 			float angle = Mathf.Atan2(relative.x, relative.y);
 
 			GameObject Maincamera = GameObject.Find("MainCamera");
-			Vector3 hp = Maincamera.transform.eulerAngles;
-			Quaternion quatRot = Quaternion.Euler(0, (angle * Mathf.Rad2Deg) + hp.y, 0);
+			Vector3 camAngles = Maincamera.transform.eulerAngles;
+			Quaternion quatRot = Quaternion.Euler(0, (angle * Mathf.Rad2Deg) + camAngles.y, 0);
 			// Quaternion.Lerp clamps t to 1. At 60 fps t is 150 × 0.0167 = 2.5, so the turn snaps;
 			// it only eases above 150 fps.
 			this.transform.rotation = Quaternion.Lerp(this.transform.rotation, quatRot, (150f * Time.deltaTime) / t_Scale);

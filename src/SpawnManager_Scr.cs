@@ -36,7 +36,7 @@ public class SpawnManager_Scr : MonoBehaviour
 
     public void FindSpawnArea(GameObject _z)
     {
-        int randSpawnPos = Random.Range(0, spawn.Length);
-        _z.GetComponent<UnityEngine.AI.NavMeshAgent>().Warp(spawn[randSpawnPos].transform.position);
+        int randSpawnIndex = Random.Range(0, spawn.Length);
+        _z.GetComponent<UnityEngine.AI.NavMeshAgent>().Warp(spawn[randSpawnIndex].transform.position);
     }
 }

@@ -30,7 +30,7 @@ public class ZAnim_Scr : MonoBehaviour {
 	/// Frames per stage. With deltaTime 0.02 and timeScale 1, each stage waits 10 * 0.02 / 1 = 0.2
 	/// s. timeScale must be nonzero for this delay.
 	/// </summary>
-	private float spd2;
+	private float stageFrames;
 
 	// Use this for initialization
 	void Start () {
@@ -95,7 +95,7 @@ public class ZAnim_Scr : MonoBehaviour {
 		// Requires an active object named "Hide_Pos" in the scene.
 		hidePos = GameObject.Find("Hide_Pos").transform.position;
 
-		spd2 = 10;
+		stageFrames = 10;
 
 	}
 
@@ -156,175 +156,175 @@ public class ZAnim_Scr : MonoBehaviour {
 	/// this for their own slot.
 	/// </summary>
 	void ZA0_Action(){
-		int num = 0;
+		int slot = 0;
 
-		if (ZAnim_State [num] == 1) {
-			ZAnim_State [num] = 2;
+		if (ZAnim_State [slot] == 1) {
+			ZAnim_State [slot] = 2;
 			// Saves where ZA was placed so ZB and ZC appear at the same spot after ZA is parked.
-			ZA0_pos = ZA [num].transform.position;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 2) {
-			ZAnim_State [num] = 3;
+			ZA0_pos = ZA [slot].transform.position;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 2) {
+			ZAnim_State [slot] = 3;
 			// Moves ZB into place before parking ZA so the spot is never left without a sprite.
-			ZB [num].transform.position = ZA0_pos;
-			ZA [num].transform.position = hidePos;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 3) {
+			ZB [slot].transform.position = ZA0_pos;
+			ZA [slot].transform.position = hidePos;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 3) {
 			// Last stage: no further Invoke, so ZC stays at the spot and the slot is free again.
-			ZAnim_State [num] = 0;
-			ZC [num].transform.position = ZA0_pos;
-			ZB [num].transform.position = hidePos;
+			ZAnim_State [slot] = 0;
+			ZC [slot].transform.position = ZA0_pos;
+			ZB [slot].transform.position = hidePos;
 		}
 	}
 
 
 	void ZA1_Action(){
-		int num = 1;
+		int slot = 1;
 
-		if (ZAnim_State [num] == 1) {
-			ZAnim_State [num] = 2;
-			ZA1_pos = ZA [num].transform.position;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 2) {
-			ZAnim_State [num] = 3;
-			ZB [num].transform.position = ZA1_pos;
-			ZA [num].transform.position = hidePos;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 0;
-			ZC [num].transform.position = ZA1_pos;
-			ZB [num].transform.position = hidePos;
+		if (ZAnim_State [slot] == 1) {
+			ZAnim_State [slot] = 2;
+			ZA1_pos = ZA [slot].transform.position;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 2) {
+			ZAnim_State [slot] = 3;
+			ZB [slot].transform.position = ZA1_pos;
+			ZA [slot].transform.position = hidePos;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 3) {
+			ZAnim_State [slot] = 0;
+			ZC [slot].transform.position = ZA1_pos;
+			ZB [slot].transform.position = hidePos;
 		}
 	}
 
 	void ZA2_Action(){
-		int num = 2;
+		int slot = 2;
 
-		if (ZAnim_State [num] == 1) {
-			ZAnim_State [num] = 2;
-			ZA2_pos = ZA [num].transform.position;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 2) {
-			ZAnim_State [num] = 3;
-			ZB [num].transform.position = ZA2_pos;
-			ZA [num].transform.position = hidePos;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 0;
-			ZC [num].transform.position = ZA2_pos;
-			ZB [num].transform.position = hidePos;
+		if (ZAnim_State [slot] == 1) {
+			ZAnim_State [slot] = 2;
+			ZA2_pos = ZA [slot].transform.position;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 2) {
+			ZAnim_State [slot] = 3;
+			ZB [slot].transform.position = ZA2_pos;
+			ZA [slot].transform.position = hidePos;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 3) {
+			ZAnim_State [slot] = 0;
+			ZC [slot].transform.position = ZA2_pos;
+			ZB [slot].transform.position = hidePos;
 		}
 	}
 
 	void ZA3_Action(){
-		int num = 3;
+		int slot = 3;
 
-		if (ZAnim_State [num] == 1) {
-			ZAnim_State [num] = 2;
-			ZA3_pos = ZA [num].transform.position;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 2) {
-			ZAnim_State [num] = 3;
-			ZB [num].transform.position = ZA3_pos;
-			ZA [num].transform.position = hidePos;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 0;
-			ZC [num].transform.position = ZA3_pos;
-			ZB [num].transform.position = hidePos;
+		if (ZAnim_State [slot] == 1) {
+			ZAnim_State [slot] = 2;
+			ZA3_pos = ZA [slot].transform.position;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 2) {
+			ZAnim_State [slot] = 3;
+			ZB [slot].transform.position = ZA3_pos;
+			ZA [slot].transform.position = hidePos;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 3) {
+			ZAnim_State [slot] = 0;
+			ZC [slot].transform.position = ZA3_pos;
+			ZB [slot].transform.position = hidePos;
 		}
 	}
 
 	void ZA4_Action(){
-		int num = 4;
+		int slot = 4;
 
-		if (ZAnim_State [num] == 1) {
-			ZAnim_State [num] = 2;
-			ZA4_pos = ZA [num].transform.position;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 2) {
-			ZAnim_State [num] = 3;
-			ZB [num].transform.position = ZA4_pos;
-			ZA [num].transform.position = hidePos;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 0;
-			ZC [num].transform.position = ZA4_pos;
-			ZB [num].transform.position = hidePos;
+		if (ZAnim_State [slot] == 1) {
+			ZAnim_State [slot] = 2;
+			ZA4_pos = ZA [slot].transform.position;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 2) {
+			ZAnim_State [slot] = 3;
+			ZB [slot].transform.position = ZA4_pos;
+			ZA [slot].transform.position = hidePos;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 3) {
+			ZAnim_State [slot] = 0;
+			ZC [slot].transform.position = ZA4_pos;
+			ZB [slot].transform.position = hidePos;
 		}
 	}
 
 	void ZA5_Action(){
-		int num = 5;
+		int slot = 5;
 
-		if (ZAnim_State [num] == 1) {
-			ZAnim_State [num] = 2;
-			ZA5_pos = ZA [num].transform.position;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 2) {
-			ZAnim_State [num] = 3;
-			ZB [num].transform.position = ZA5_pos;
-			ZA [num].transform.position = hidePos;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 0;
-			ZC [num].transform.position = ZA5_pos;
-			ZB [num].transform.position = hidePos;
+		if (ZAnim_State [slot] == 1) {
+			ZAnim_State [slot] = 2;
+			ZA5_pos = ZA [slot].transform.position;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 2) {
+			ZAnim_State [slot] = 3;
+			ZB [slot].transform.position = ZA5_pos;
+			ZA [slot].transform.position = hidePos;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 3) {
+			ZAnim_State [slot] = 0;
+			ZC [slot].transform.position = ZA5_pos;
+			ZB [slot].transform.position = hidePos;
 		}
 	}
 
 	void ZA6_Action(){
-		int num = 6;
+		int slot = 6;
 
-		if (ZAnim_State [num] == 1) {
-			ZAnim_State [num] = 2;
-			ZA6_pos = ZA [num].transform.position;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 2) {
-			ZAnim_State [num] = 3;
-			ZB [num].transform.position = ZA6_pos;
-			ZA [num].transform.position = hidePos;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 0;
-			ZC [num].transform.position = ZA6_pos;
-			ZB [num].transform.position = hidePos;
+		if (ZAnim_State [slot] == 1) {
+			ZAnim_State [slot] = 2;
+			ZA6_pos = ZA [slot].transform.position;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 2) {
+			ZAnim_State [slot] = 3;
+			ZB [slot].transform.position = ZA6_pos;
+			ZA [slot].transform.position = hidePos;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 3) {
+			ZAnim_State [slot] = 0;
+			ZC [slot].transform.position = ZA6_pos;
+			ZB [slot].transform.position = hidePos;
 		}
 	}
 	void ZA7_Action(){
-		int num = 7;
+		int slot = 7;
 
-		if (ZAnim_State [num] == 1) {
-			ZAnim_State [num] = 2;
-			ZA7_pos = ZA [num].transform.position;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 2) {
-			ZAnim_State [num] = 3;
-			ZB [num].transform.position = ZA7_pos;
-			ZA [num].transform.position = hidePos;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 0;
-			ZC [num].transform.position = ZA7_pos;
-			ZB [num].transform.position = hidePos;
+		if (ZAnim_State [slot] == 1) {
+			ZAnim_State [slot] = 2;
+			ZA7_pos = ZA [slot].transform.position;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 2) {
+			ZAnim_State [slot] = 3;
+			ZB [slot].transform.position = ZA7_pos;
+			ZA [slot].transform.position = hidePos;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 3) {
+			ZAnim_State [slot] = 0;
+			ZC [slot].transform.position = ZA7_pos;
+			ZB [slot].transform.position = hidePos;
 		}
 	}
 	void ZA8_Action(){
-		int num = 8;
+		int slot = 8;
 
-		if (ZAnim_State [num] == 1) {
-			ZAnim_State [num] = 2;
-			ZA8_pos = ZA [num].transform.position;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 2) {
-			ZAnim_State [num] = 3;
-			ZB [num].transform.position = ZA8_pos;
-			ZA [num].transform.position = hidePos;
-			Invoke ("ZA" + num.ToString () + "_Action", spd2 * Time.deltaTime / Time.timeScale);
-		} else if (ZAnim_State [num] == 3) {
-			ZAnim_State [num] = 0;
-			ZC [num].transform.position = ZA8_pos;
-			ZB [num].transform.position = hidePos;
+		if (ZAnim_State [slot] == 1) {
+			ZAnim_State [slot] = 2;
+			ZA8_pos = ZA [slot].transform.position;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 2) {
+			ZAnim_State [slot] = 3;
+			ZB [slot].transform.position = ZA8_pos;
+			ZA [slot].transform.position = hidePos;
+			Invoke ("ZA" + slot.ToString () + "_Action", stageFrames * Time.deltaTime / Time.timeScale);
+		} else if (ZAnim_State [slot] == 3) {
+			ZAnim_State [slot] = 0;
+			ZC [slot].transform.position = ZA8_pos;
+			ZB [slot].transform.position = hidePos;
 		}
 	}
 }
