@@ -374,7 +374,7 @@ public class Anim_Scr : MonoBehaviour {
 
 
 	/// <summary>
-	/// Names with no case, including "Empty" for the hold image, leave the sprite as it is.
+	/// "Empty" shows the empty-slot image; names with no case leave the sprite as it is.
 	/// </summary>
 	public void Show_WeaponBtn_Sprite(GameObject _btn, string weapName)
 	{

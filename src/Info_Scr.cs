@@ -10,7 +10,8 @@ public class Info_Scr : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        // Captured once, so later timeScale changes don't affect the message delay.
+        // Only the divisor of the message delay is captured; Time.deltaTime still follows the
+        // current timeScale.
         t_scale = Time.timeScale;
         infoText = gameObject.GetComponent<Text>();
         infoBkg = GameObject.Find("InfoBkg").GetComponent<Image>();

@@ -2651,7 +2651,7 @@ public class PlayerInv_Scr : MonoBehaviour
 
     /// <summary>
     /// Removes one placed item, if given, and refunds its cost by type name. The refund is applied
-    /// even when itemObj is null.
+    /// even when itemObj is null, except for "Blaster", which needs itemObj.
     /// </summary>
     public void Return_Power(string _Item, GameObject itemObj)
     {

@@ -218,8 +218,8 @@ public class PlayerJoystick_Script : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Parks both sticks and the inventory buttons off-screen. Activate_Joysticks mirrors this step
-	/// for step.
+	/// Resets both sticks, hides them at HidePos and hides the inventory buttons.
+	/// Activate_Joysticks shows them again.
 	/// </summary>
 	public void Deactivate_Joysticks()
 	{
@@ -373,7 +373,8 @@ public class PlayerJoystick_Script : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// firing gates every shot and is cleared only by ResetFire, which FireGun schedules.
+	/// firing gates every shot. It is cleared by ResetFire, which FireGun schedules, or by FireGun
+	/// itself when the weapon was switched away.
 	/// </summary>
 	private void ReadyFire() {
         if(firing == false) {
@@ -464,8 +465,8 @@ public class PlayerJoystick_Script : MonoBehaviour {
 			Rigidbody rig = gBullet.AddComponent<Rigidbody>();
 			rig.useGravity = false;
 			rig.mass = 0.02f;
-			// With the default force mode over one 0.02 s physics step, Δv = 20 × 0.02 / 0.02 = 20
-			// units/s along the player's facing.
+			// With the default force mode over one 0.02 s physics step, Δv = bullSpd × 0.02 / 0.02 =
+			// bullSpd units/s (20, or 50 for the sniper) along the player's facing.
 			rig.AddForce(transform.forward * bullSpd);
 
 			gBullet.GetComponent<Bolt_scr>().enabled = true;

@@ -6,7 +6,7 @@ public class SpearFly_Scr : MonoBehaviour
     {
         if (other.tag == "Solid")
         {
-            // On hitting a solid the bolt stops and its script and collider are turned off,
+            // On hitting a solid the spear stops and its script and collider are turned off,
             // leaving it stuck in place.
             GetComponent<Rigidbody>().velocity = Vector3.zero;
             gameObject.GetComponent<SpearFly_Scr>().enabled = false;
@@ -56,7 +56,7 @@ public class SpearFly_Scr : MonoBehaviour
             // 0.02 seconds per frame.
             Destroy(blood2, 1000 * Time.deltaTime / Time.timeScale);
 
-            //Respawn the zomb and destroy the bolt
+            //Respawn the zomb and destroy the spear
             GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().RespawnZomb(other.gameObject);
             Destroy(gameObject);
         }
