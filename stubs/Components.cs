@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Texture : Object
     {
         public Texture() { }
-        public Texture(string name) { this.name = name; }
     }
     public class Sprite : Object
     {
@@ -173,7 +172,7 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute(float height) { } }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 }
 

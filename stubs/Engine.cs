@@ -103,8 +103,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Data[key] = value; Write(); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int def) { return Data.TryGetValue(key, out var v) && v is int i ? i : def; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float def) { return Data.TryGetValue(key, out var v) && v is float f ? f : def; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string def) { return Data.TryGetValue(key, out var v) && v is string s ? s : def; }
         public static bool HasKey(string key) { return Data.ContainsKey(key); }

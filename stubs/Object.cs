@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation); }
     }
 
@@ -46,7 +45,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         Transform _transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
         internal GameObject(string name, bool scene)
         {
@@ -96,7 +94,6 @@ namespace UnityEngine
             return l.ToArray();
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
         {
             foreach (var c in components.ToArray())

@@ -24,7 +24,6 @@ namespace UnityEngine
                 return root;
             }
         }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
         static GameObject Build(JsonElement e, Transform parent, List<Action<GameObject>> refs)
         {

@@ -53,7 +53,7 @@ public static class Level
     static readonly string[] Items = { "Mine", "TripWire", "StickyMine", "Gas", "Dynamite", "BladeMine", "SpikeFloor",
         "LazerWall", "AutoGun", "RoadBlock", "Bait", "MiniWall", "Turret", "Blaster" };
 
-    /// <summary>Saves the given round (as a finished round would), then builds and starts a level scene
+    /// <summary>Saves the given round when above 0 (as a finished round would), then builds and starts a level scene
     /// and runs its first frame.</summary>
     public static void Start(int day, string scene = "Map_1", Action<Dictionary<string, GameObject>> extra = null)
     {

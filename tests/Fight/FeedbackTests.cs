@@ -85,21 +85,21 @@ public class FeedbackTests : FightScene
         Assert.Equal("PRESS AGAIN TO EXIT ARENA", info.infoText.text);
         Frames(101);
         Assert.False(info.infoText.enabled);
-        var player = status.GetComponent<PlayerInfo>();
-        player.Ready_Message("READY");
+        var playerInfo = status.GetComponent<PlayerInfo>();
+        playerInfo.Ready_Message("READY");
         Assert.True(msg.gameObject.activeSelf);
         Assert.Equal("READY", msg.text);
         Frames(201);
         Assert.False(msg.gameObject.activeSelf);
         Time.timeScale = 0; // a message shown while paused stays up
         Frames(1);
-        player.Ready_Message("PAUSED");
+        playerInfo.Ready_Message("PAUSED");
         Frames(5);
         Assert.Equal("PAUSED", msg.text);
         Time.timeScale = 1;
-        player.Hide_PlayerStatus_Btn("hide");
+        playerInfo.Hide_PlayerStatus_Btn("hide");
         Assert.Equal(new Vector3(-9, -9, 0), status.transform.position);
-        player.Hide_PlayerStatus_Btn("show");
+        playerInfo.Hide_PlayerStatus_Btn("show");
         Assert.Equal(new Vector3(1, 1, 0), status.transform.position);
     }
 }

@@ -120,15 +120,15 @@ public class FightTests : FightScene
         var type = Enemies().zTypes[0];
         type.name = Zombs()[0].name = "Runner";
         type.transform.Find("ZHealth").GetChild(0).name = "3";
-        var kept = new List<string>();
+        var outcomes = new List<string>();
         while (Zombs().Length > 0)
         {
-            var z = Zombs()[kept.Count % Zombs().Length];
+            var z = Zombs()[outcomes.Count % Zombs().Length];
             Enemies().ReduceHealth(z, 1, 1);
             Frames(1);
-            kept.Add(z != null ? Contact.Health(z) : "gone");
+            outcomes.Add(z != null ? Contact.Health(z) : "gone");
         }
-        Assert.Equal(new[] { "3", "6", "gone", "gone", "gone", "gone" }, kept);
+        Assert.Equal(new[] { "3", "6", "gone", "gone", "gone", "gone" }, outcomes);
         Assert.Equal("0", TextOf("ZRemain_Txt"));
         Assert.Equal("CLEARED!!!", TextOf("LevelCleared_Txt"));
         Assert.Equal(0f, Time.timeScale);

@@ -63,10 +63,10 @@ public class PlayerTests : FightScene
         var z = Zombs()[0];
         var zc = z.GetComponent<Collider>();
         var inv = Lm<PlayerInv_Scr>();
-        Vector3 zPos = z.transform.position, back = z.transform.forward;
+        Vector3 zPos = z.transform.position, forward = z.transform.forward;
         int hurts = Contact.Plays(8);
         player.SendMessage("OnTriggerEnter", zc);
-        Assert.Equal(zPos - back, z.transform.position);
+        Assert.Equal(zPos - forward, z.transform.position);
         Assert.Equal(3, inv.plyHealth);
         Assert.True(GameObject.Find("Ph_3").GetComponent<MeshRenderer>().enabled);
         Assert.False(GameObject.Find("Ph_4").GetComponent<MeshRenderer>().enabled);

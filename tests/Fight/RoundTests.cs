@@ -9,7 +9,7 @@ public class RoundTests : FightScene
 {
     /// <summary>The saved game as the next scene reads it.</summary>
     static SaveLoad_Scr Saved() { return new GameObject("Saved").AddComponent<SaveLoad_Scr>(); }
-    static bool Shown(string text) { return GameObject.Find(text).GetComponent<Text>().enabled; }
+    static bool Shown(string name) { return GameObject.Find(name).GetComponent<Text>().enabled; }
     static bool Loading() { var c = GameObject.Find("Canvas").transform; return c.GetChild(c.childCount - 1).name == "Loading_frame(Clone)"; }
 
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>A level's fight and its zombies meeting traps and allies through trigger contacts.</summary>
 public static class Contact
 {
-    /// <summary>Starts the fight; returns its i-th zombie with the given health (ZHealth's child name).</summary>
+    /// <summary>Starts the fight; returns its first zombie with the given health (ZHealth's child name).</summary>
     public static GameObject Fight(int health = 10)
     {
         GameObject.Find("EnemyManager").GetComponent<EnemyManager_Scr>().StartFightPressed();
@@ -21,7 +21,7 @@ public static class Contact
     public static string Health(GameObject z) { return z.transform.Find("ZHealth").GetChild(0).name; }
     public static void Touch(GameObject trap, GameObject z) { trap.SendMessage("OnTriggerEnter", z.GetComponent<BoxCollider>()); }
     public static void Touch(Transform trap, GameObject z) { Touch(trap.gameObject, z); }
-    /// <summary>Plays of one sound: 1 Gun, 4 Explosion, 11 zhit.</summary>
+    /// <summary>Plays of one sound: 1 Gun, 4 Explosion, 8 PlayerHurt, 9 GameState, 11 zhit.</summary>
     public static int Plays(int source) { return GameObject.Find("Audio_Effects").GetComponents<AudioSource>()[source].playCount; }
     /// <summary>Where the copies of a blast radius (BR_A: "BlastRadiusA", BR_B: "BlastRadiusB") are.</summary>
     public static Vector3[] Blasts(string name)
